@@ -197,5 +197,26 @@ namespace NorlaRex
                 return _Title;
             }
         }
+        public string Copyright
+        {
+            get
+            {
+                return _Copyright;
+            }
+        }
+        public string Company
+        {
+            get
+            {
+                return _Company;
+            }
+        }
+        public string Description
+        {
+            get
+            {
+                return _Description;
+            }
+        }
     }
 }
