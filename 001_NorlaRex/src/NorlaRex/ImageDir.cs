@@ -41,7 +41,7 @@ namespace NorlaRex
         public ImageDir(string folderPath, ImageFormat frmt, bool inMemory, int w, int h, int wt, int ht)
         {
             _dirinfo = new DirectoryInfo(folderPath);
-            _fileType = frmt.ToString();
+            _fileType = frmt.ToString().ToLower();
             _fileList = _dirinfo.GetFiles("*." + _fileType);
             Height = h;
             Width = w;
@@ -69,7 +69,7 @@ namespace NorlaRex
 
         public ImageDir(string folderPath, ImageFormat frmt, bool inMemory)
         {
-            _fileType = frmt.ToString();
+            _fileType = frmt.ToString().ToLower();
             _dirinfo = new DirectoryInfo(folderPath);
             _fileList = _dirinfo.GetFiles("*." + _fileType);
             _folderPath = folderPath;
