@@ -42,7 +42,7 @@ namespace NorlaRex
         {
             _dirinfo = new DirectoryInfo(folderPath);
             _fileType = frmt.ToString().ToLower();
-            _fileList = _dirinfo.GetFiles("*." + _fileType);
+            _fileList = ByName(_dirinfo.GetFiles("*." + _fileType));
             Height = h;
             Width = w;
             HeightThumb = ht;
@@ -71,7 +71,7 @@ namespace NorlaRex
         {
             _fileType = frmt.ToString().ToLower();
             _dirinfo = new DirectoryInfo(folderPath);
-            _fileList = _dirinfo.GetFiles("*." + _fileType);
+            _fileList = ByName(_dirinfo.GetFiles("*." + _fileType));
             _folderPath = folderPath;
             _inmem = inMemory;
             // Unlike the sized constructor, this one rejects an empty folder.
@@ -92,7 +92,7 @@ namespace NorlaRex
             _current_image = 0;
             _current_thumb = 0;
             _fileList[i].Delete();
-            _fileList = _dirinfo.GetFiles("*." + _fileType);
+            _fileList = ByName(_dirinfo.GetFiles("*." + _fileType));
             _maxIndex = _fileList.Length - 1;
             if (_inmem) loadInMem();
         }
@@ -122,6 +122,16 @@ namespace NorlaRex
                 sr.Close();
                 sr.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Slides go by file name, the order in which Windows lists a folder; other systems list
+        /// files in no set order.
+        /// </summary>
+        internal static FileInfo[] ByName(FileInfo[] files)
+        {
+            Array.Sort(files, (a, b) => StringComparer.OrdinalIgnoreCase.Compare(a.Name, b.Name));
+            return files;
         }
 
         public Bitmap Next()

@@ -99,7 +99,7 @@ namespace NorlaRex
                 write = write + linie;
             }
 
-            File.AppendAllText(path, write, System.Text.Encoding.UTF8);
+            File.WriteAllText(path, write, System.Text.Encoding.UTF8);
         }
 
         public void Read(string path)
