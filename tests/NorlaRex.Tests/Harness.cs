@@ -144,6 +144,7 @@ namespace NorlaRex.Tests
         /// </summary>
         public static void WriteSlides(string dir, int count)
         {
+            dir = dir.Replace('\\', '/');
             for (int i = 1; i <= count; i++)
             {
                 using (Bitmap b = new Bitmap(64, 48))

@@ -83,8 +83,8 @@ namespace NorlaRex
         }
 
         /// <summary>
-        /// Writes one line per slide as "image;duration;movie". Text is appended, so existing lines
-        /// at path are kept.
+        /// Writes one line per slide as "image;duration;movie". The list holds every take, so the
+        /// file is written anew.
         /// </summary>
         public void Write(string path)
         {
@@ -113,7 +113,7 @@ namespace NorlaRex
 
             // The slide index is the image's position among the *.jpeg files in that directory, or
             // -1 when it is not there.
-            System.IO.FileInfo[]images = new System.IO.DirectoryInfo(_self_dir).GetFiles("*.jpeg");
+            System.IO.FileInfo[]images = ImageDir.ByName(new System.IO.DirectoryInfo(_self_dir).GetFiles("*.jpeg"));
 
             ArrayList images1 = new ArrayList();
             foreach(System.IO.FileInfo fi in images)
