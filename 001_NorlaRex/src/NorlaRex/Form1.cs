@@ -1488,7 +1488,8 @@ namespace NorlaRex
         private void do_open(bool interactive)
         {
             _logger.Log("doopen");
-            _worksp = new WorkSpace(_labelText,_logger);
+            // The new workspace replaces the open one only once the project is in it.
+            WorkSpace ws = new WorkSpace(_labelText,_logger);
 
             bool do_check = false;
             string fileToOpen = "";
@@ -1496,7 +1497,7 @@ namespace NorlaRex
             if (interactive)
             {
                 // ws ska initialiseras med fil först, sedan save ws.
-                fileToOpen = _worksp.OpenInteractive();
+                fileToOpen = ws.OpenInteractive();
                 current_ap2_file = fileToOpen;
                 if (File.Exists(current_ap2_file))
                 {
@@ -1510,18 +1511,19 @@ namespace NorlaRex
                 {
                     // A file that can't be opened shows an error and leaves the current slides and
                     // menus as they were.
-                    _worksp.Open(current_ap2_file);
+                    ws.Open(current_ap2_file);
                     do_check = true;
                 }
                 catch (Exception ex)
                 {
-                    _worksp.showErr(ex);
+                    ws.showErr(ex);
                     do_check = false;
                 }
             }
             
             if (do_check)
             {
+                _worksp = ws;
                 this.Text = WindowDefaultText + ": " + current_ap2_file;
                 workpath = _worksp.directory;
 
