@@ -57,6 +57,9 @@ namespace NorlaRex.Tests
             Form.DEMO = demo;
             Form.Settings = Settings;
             if (project != null) Form.StartProject(project);
+            // Under the test host, Application.StartupPath is the host's folder; the program's
+            // bin\ffmpeg.exe and lib\ lie beside the tests.
+            Set("_app_dir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "\\");
             Form.Show();
             Pump();
             return Form;
