@@ -15,14 +15,15 @@ namespace NorlaRex.Tests
     /// Builds the main window from the same pieces, in the same order, as Program.Main, in a fresh
     /// shared folder, and answers the message boxes and file dialogs it opens: each box's caption and
     /// text are kept in Messages as "caption|text", and Answers gives the next box its DialogResult or the next file dialog
-    /// its file name (an empty queue answers OK, and Cancel to a file dialog).
+    /// its file name (an empty queue answers OK, and Cancel to a file dialog); the licence dialog
+    /// is answered with its prefilled key.
     /// </summary>
     internal sealed class Harness : IDisposable
     {
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         public readonly string Dir;
         public readonly Logger Log;
-        public readonly LanguageFile Lang;
+        public LanguageFile Lang;
         public readonly apSettings Settings;
         public Form1 Form;
         public readonly List<string> Messages = new List<string>();
@@ -81,7 +82,8 @@ namespace NorlaRex.Tests
         {
             object c = Get<object>(control);
             if (c is ToolStripItem) ((ToolStripItem)c).PerformClick();
-            else ((Button)c).PerformClick();
+            else if (c is Button) ((Button)c).PerformClick();
+            else Call(control + "_Click", c, EventArgs.Empty);
             Pump();
         }
 
@@ -129,6 +131,10 @@ namespace NorlaRex.Tests
                 {
                     Messages.Add(f.Text + "|" + text.GetValue(f));
                     f.DialogResult = Answers.Count > 0 && Answers.Peek() is DialogResult ? (DialogResult)Answers.Dequeue() : DialogResult.OK;
+                }
+                else if (f is EnterLicenseKey)
+                {
+                    ((Button)f.Controls.Find("buOk", true)[0]).PerformClick();
                 }
                 else if (owner != null && owner.GetValue(f) is FileDialog)
                 {
@@ -185,7 +191,7 @@ namespace NorlaRex.Tests
         public void Dispose()
         {
             _timer.Stop();
-            if (Form != null)
+            if (Form != null && !Form.IsDisposed)
             {
                 Form.Hide();
                 Form.Dispose();
