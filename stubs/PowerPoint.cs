@@ -145,8 +145,15 @@ namespace Microsoft.Office.Interop.PowerPoint
             Thread thread = new Thread(() =>
             {
                 form = new ShowForm(slides);
-                form.Shown += (s, e) => shown.Set();
-                System.Windows.Forms.Application.Run(form);
+                form.Show();
+                shown.Set();
+                // Its own message loop; under Mono the end of an Application.Run loop raises
+                // ApplicationExit, which would end the calling program.
+                while (!form.IsDisposed)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(10);
+                }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;

@@ -15,6 +15,10 @@ namespace NorlaRex.Tests
             {
                 string deck = Harness.Deck(h.Dir);
                 h.Start(true);
+                // The program ends on ApplicationExit; the import must not raise it.
+                bool exited = false;
+                EventHandler onExit = (s, e) => exited = true;
+                Application.ApplicationExit += onExit;
 
                 // A cancelled file dialog leaves the button usable.
                 h.Click("buImpPpt");
@@ -23,6 +27,8 @@ namespace NorlaRex.Tests
                 h.Answers.Enqueue(deck);
                 h.Click("buImpPpt");
                 Harness.Pump(() => h.Get<object>("iDir") != null && h.Enabled("buStart"));
+                Application.ApplicationExit -= onExit;
+                Assert.False(exited);
 
                 // GDI+ opens files without Mono's mapping of '\\'.
                 string work = h.WorkPath.Replace('\\', '/');
