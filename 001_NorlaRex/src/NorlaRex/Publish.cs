@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -22,16 +23,16 @@ namespace NorlaRex
         private Logger _log;
         private WorkSpace _worksp;
 
-        private TextBox txName = new TextBox { Name = "txName", Width = 250 };
-        private TextBox txSpeaker = new TextBox { Name = "txSpeaker", Width = 250 };
-        private TextBox txDescription = new TextBox { Name = "txDescription", Width = 250 };
+        private TextBox txName = new TextBox { Name = "txName", Width = 270 };
+        private TextBox txSpeaker = new TextBox { Name = "txSpeaker", Width = 270 };
+        private TextBox txDescription = new TextBox { Name = "txDescription", Width = 270 };
         private TextBox txLength = new TextBox { Name = "txLength", ReadOnly = true };
         private CheckBox cbPassword = new CheckBox { Name = "cbPassword", AutoSize = true };
         private TextBox txPassword = new TextBox { Name = "txPassword", Enabled = false };
-        private DateTimePicker dtFrom = new DateTimePicker { Name = "dtFrom", Format = DateTimePickerFormat.Custom, CustomFormat = DateFormat };
-        private DateTimePicker dtTo = new DateTimePicker { Name = "dtTo", Format = DateTimePickerFormat.Custom, CustomFormat = DateFormat };
-        private Button buPublish = new Button { Name = "buPublish", AutoSize = true };
-        private Button buClose = new Button { Name = "buClose", AutoSize = true };
+        private DateTimePicker dtFrom = new DateTimePicker { Name = "dtFrom", Format = DateTimePickerFormat.Custom, CustomFormat = DateFormat, Width = 130 };
+        private DateTimePicker dtTo = new DateTimePicker { Name = "dtTo", Format = DateTimePickerFormat.Custom, CustomFormat = DateFormat, Width = 130 };
+        private Button buPublish = new Button { Name = "buPublish", Width = 100 };
+        private Button buClose = new Button { Name = "buClose", Width = 100 };
 
         public Publish(apSettings settings, LabelText lt, Hashtable meta, Form1 main, Logger log, WorkSpace worksp)
         {
@@ -55,52 +56,34 @@ namespace NorlaRex
             buClose.Text = lt.Word(71);
             buClose.Click += (s, e) => Close();
 
-            TableLayoutPanel security = Table(Row(cbPassword), Row(Caption(65), txPassword));
-            TableLayoutPanel viewing = Table(Row(Caption(67), dtFrom, Caption(69)), Row(Caption(68), dtTo, Caption(69)));
-            Controls.Add(Table(
-                Row(Caption(59), txName),
-                Row(Caption(60), txSpeaker),
-                Row(Caption(61), txDescription),
-                Row(Caption(62), txLength),
-                Row(Group(63, security)),
-                Row(Group(66, viewing)),
-                Row(buPublish, buClose)));
+            Place(this, Caption(59), 12, 15); Place(this, txName, 190, 12);
+            Place(this, Caption(60), 12, 41); Place(this, txSpeaker, 190, 38);
+            Place(this, Caption(61), 12, 67); Place(this, txDescription, 190, 64);
+            Place(this, Caption(62), 12, 93); Place(this, txLength, 190, 90);
+            GroupBox security = Place(this, new GroupBox { Text = lt.Word(63), Size = new Size(450, 78) }, 12, 120);
+            Place(security, cbPassword, 10, 20);
+            Place(security, Caption(65), 10, 50); Place(security, txPassword, 260, 47);
+            GroupBox viewing = Place(this, new GroupBox { Text = lt.Word(66), Size = new Size(450, 78) }, 12, 206);
+            Place(viewing, Caption(67), 10, 23); Place(viewing, dtFrom, 260, 20); Place(viewing, Caption(69), 400, 23);
+            Place(viewing, Caption(68), 10, 50); Place(viewing, dtTo, 260, 47); Place(viewing, Caption(69), 400, 50);
+            Place(this, buPublish, 12, 296); Place(this, buClose, 120, 296);
 
             Text = lt.Word(70);
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            ClientSize = new Size(475, 332);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
         }
 
         private Label Caption(int word)
         {
-            return new Label { Text = _lt.Word(word), AutoSize = true, Anchor = AnchorStyles.Left };
+            return new Label { Text = _lt.Word(word), AutoSize = true };
         }
 
-        private static Control[] Row(params Control[] cells)
+        private static T Place<T>(Control parent, T control, int x, int y) where T : Control
         {
-            return cells;
-        }
-
-        private static TableLayoutPanel Table(params Control[][] rows)
-        {
-            TableLayoutPanel table = new TableLayoutPanel { AutoSize = true, Dock = DockStyle.Fill, ColumnCount = 3 };
-            for (int r = 0; r < rows.Length; r++)
-            {
-                for (int c = 0; c < rows[r].Length; c++)
-                    table.Controls.Add(rows[r][c], c, r);
-                // A row of one cell, such as a group, spans the table.
-                if (rows[r].Length == 1) table.SetColumnSpan(rows[r][0], 3);
-            }
-            return table;
-        }
-
-        private GroupBox Group(int word, Control content)
-        {
-            GroupBox group = new GroupBox { Text = _lt.Word(word), AutoSize = true, Dock = DockStyle.Fill };
-            group.Controls.Add(content);
-            return group;
+            control.Location = new Point(x, y);
+            parent.Controls.Add(control);
+            return control;
         }
 
         /// <summary>
