@@ -25,6 +25,9 @@ namespace NorlaRex
             Controls.Add(lbCountDown);
 
             FormBorderStyle = FormBorderStyle.None;
+            // The screen's bounds as well, for a desktop without a window manager to maximize it.
+            StartPosition = FormStartPosition.Manual;
+            Bounds = Screen.PrimaryScreen.Bounds;
             WindowState = FormWindowState.Maximized;
             BackColor = Color.Black;
             BackgroundImageLayout = ImageLayout.Zoom;
