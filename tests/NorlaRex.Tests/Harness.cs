@@ -87,6 +87,11 @@ namespace NorlaRex.Tests
             Pump();
         }
 
+        public static T Part<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
         public bool Enabled(string control)
         {
             object c = Get<object>(control);

@@ -9,11 +9,6 @@ namespace NorlaRex.Tests
 {
     public class MenuTests
     {
-        private static T Part<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true).Single();
-        }
-
         [Fact]
         public void SettingsSaveOnlyMatchingPasswordsAndANumericPort()
         {
@@ -21,20 +16,20 @@ namespace NorlaRex.Tests
             using (UserSettings us = new UserSettings(h.Lang.Labels(), h.Settings, false))
             {
                 us.Show();
-                Part<TextBox>(us, "txServer").Text = "ftp.example.org";
-                Part<TextBox>(us, "txPassword1").Text = "one";
-                Part<TextBox>(us, "txPassword2").Text = "two";
-                Part<Button>(us, "buSave").PerformClick();
+                Harness.Part<TextBox>(us, "txServer").Text = "ftp.example.org";
+                Harness.Part<TextBox>(us, "txPassword1").Text = "one";
+                Harness.Part<TextBox>(us, "txPassword2").Text = "two";
+                Harness.Part<Button>(us, "buSave").PerformClick();
                 Harness.Pump();
-                Part<TextBox>(us, "txPassword2").Text = "one";
-                Part<TextBox>(us, "txPort").Text = "twenty-one";
-                Part<Button>(us, "buSave").PerformClick();
+                Harness.Part<TextBox>(us, "txPassword2").Text = "one";
+                Harness.Part<TextBox>(us, "txPort").Text = "twenty-one";
+                Harness.Part<Button>(us, "buSave").PerformClick();
                 Harness.Pump();
                 Assert.Equal(new[] { "|Passwords do not match. Please retype them.", "Settings Error|Port must be numerical" }, h.Messages);
                 Assert.False(h.Settings.isSaved);
 
-                Part<TextBox>(us, "txPort").Text = "21";
-                Part<Button>(us, "buSave").PerformClick();
+                Harness.Part<TextBox>(us, "txPort").Text = "21";
+                Harness.Part<Button>(us, "buSave").PerformClick();
                 apSettings stored = new apSettings(Path.Combine(h.Dir, "settings"));
                 Assert.Equal("ftp.example.org", stored.Server);
                 Assert.Equal("21", stored.Port);
@@ -94,7 +89,7 @@ namespace NorlaRex.Tests
                 Assert.True(full.Visible);
                 MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
                 keyDown.Invoke(full, new object[] { new KeyEventArgs(Keys.Right) });
-                Assert.Equal(1, h.Get<object>("iDir").GetType().GetProperty("ImageIndex").GetValue(h.Get<object>("iDir")));
+                Assert.Equal(1, h.Get<ImageDir>("iDir").ImageIndex);
                 keyDown.Invoke(full, new object[] { new KeyEventArgs(Keys.Escape) });
                 Assert.False(full.Visible);
                 h.Click("tsmiFullscreen");
@@ -132,15 +127,14 @@ namespace NorlaRex.Tests
                 h.Start(true);
                 h.LoadSlides(3);
                 RecordTests.Record(h, 800);
-                object iDir = h.Get<object>("iDir");
-                Func<int> count = () => (int)iDir.GetType().GetProperty("ImageCount").GetValue(iDir);
+                ImageDir iDir = h.Get<ImageDir>("iDir");
 
                 h.Click("tsmiDeleteCurrentSlide");
                 Assert.Equal("|Slide is used in presentation, cannot delete.", Assert.Single(h.Messages));
-                Assert.Equal(3, count());
+                Assert.Equal(3, iDir.ImageCount);
                 h.Click("buNext");
                 h.Click("tsmiDeleteCurrentSlide");
-                Assert.Equal(2, count());
+                Assert.Equal(2, iDir.ImageCount);
                 Assert.False(File.Exists(h.WorkPath + "0Slide002.jpeg"));
 
                 h.Click("tsmiDeleteVideo");

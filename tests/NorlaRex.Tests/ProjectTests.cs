@@ -9,7 +9,7 @@ namespace NorlaRex.Tests
     {
         private static void AssertOpened(Harness h, string recorded)
         {
-            Assert.Equal(3, h.Get<object>("iDir").GetType().GetProperty("ImageCount").GetValue(h.Get<object>("iDir")));
+            Assert.Equal(3, h.Get<ImageDir>("iDir").ImageCount);
             Assert.NotNull(h.Get<PictureBox>("pbn2").Image);
             Assert.Equal(recorded, h.Get<Label>("timetext").Text);
             Assert.True(h.Enabled("buPreview"));

@@ -37,11 +37,6 @@ namespace NorlaRex.Tests
             return Application.OpenForms.OfType<Publish>().Single();
         }
 
-        private static T Part<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true).Single();
-        }
-
         [Fact]
         public void PublishUploadsMovieAndDetailsAndSetsTheUrl()
         {
@@ -66,23 +61,23 @@ namespace NorlaRex.Tests
                         h.Click("buSavePub");
 
                         Publish publish = Window(h);
-                        Assert.Equal("Ann", Part<TextBox>(publish, "txSpeaker").Text);
-                        Assert.Equal("0:00:01", Part<TextBox>(publish, "txLength").Text);
-                        Part<TextBox>(publish, "txName").Text = "talk";
-                        Part<TextBox>(publish, "txDescription").Text = "First talk";
-                        Assert.False(Part<TextBox>(publish, "txPassword").Enabled);
-                        Part<CheckBox>(publish, "cbPassword").Checked = true;
-                        Part<TextBox>(publish, "txPassword").Text = "viewers";
+                        Assert.Equal("Ann", Harness.Part<TextBox>(publish, "txSpeaker").Text);
+                        Assert.Equal("0:00:01", Harness.Part<TextBox>(publish, "txLength").Text);
+                        Harness.Part<TextBox>(publish, "txName").Text = "talk";
+                        Harness.Part<TextBox>(publish, "txDescription").Text = "First talk";
+                        Assert.False(Harness.Part<TextBox>(publish, "txPassword").Enabled);
+                        Harness.Part<CheckBox>(publish, "cbPassword").Checked = true;
+                        Harness.Part<TextBox>(publish, "txPassword").Text = "viewers";
 
                         // A wrong password uploads nothing and keeps the window.
-                        Part<Button>(publish, "buPublish").PerformClick();
+                        Harness.Part<Button>(publish, "buPublish").PerformClick();
                         Harness.Pump(() => h.Messages.Count > 0);
                         Assert.EndsWith("Please check your server settings.", h.Messages.Single());
                         Assert.Empty(Directory.GetFiles(served));
                         Assert.True(publish.Visible);
 
                         h.Settings.Password = "secret";
-                        Part<Button>(publish, "buPublish").PerformClick();
+                        Harness.Part<Button>(publish, "buPublish").PerformClick();
                         Harness.Pump(() => !publish.Visible);
                         Assert.Equal("Publish|Upload OK", h.Messages.Last());
                         Assert.Equal(File.ReadAllBytes(h.WorkPath + "guyhiopwauodf2.swf"), File.ReadAllBytes(Path.Combine(served, "talk.swf")));
@@ -113,7 +108,7 @@ namespace NorlaRex.Tests
                 h.Start(true);
                 Hashtable meta = new Hashtable { { "movie", "" }, { "movielength", 0 }, { "_wsdir", h.Dir }, { "demo", true } };
                 using (Publish publish = new Publish(h.Settings, h.Lang.Labels(), meta, h.Form, h.Log, h.Form.Workspace))
-                    Assert.False(Part<Button>(publish, "buPublish").Enabled);
+                    Assert.False(Harness.Part<Button>(publish, "buPublish").Enabled);
             }
         }
     }
