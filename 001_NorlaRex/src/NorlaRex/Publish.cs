@@ -21,7 +21,6 @@ namespace NorlaRex
         private Hashtable _meta;
         private Form1 _main;
         private Logger _log;
-        private WorkSpace _worksp;
 
         private TextBox txName = new TextBox { Name = "txName", Width = 270 };
         private TextBox txSpeaker = new TextBox { Name = "txSpeaker", Width = 270 };
@@ -41,7 +40,6 @@ namespace NorlaRex
             _meta = meta;
             _main = main;
             _log = log;
-            _worksp = worksp;
 
             int length = Convert.ToInt32(meta["movielength"]);
             txLength.Text = string.Format("{0}:{1:00}:{2:00}", length / 3600, length / 60 % 60, length % 60);
