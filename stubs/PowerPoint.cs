@@ -19,7 +19,7 @@ namespace Microsoft.Office.Core
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public enum PpSlideShowAdvanceMode { ppSlideShowManualAdvance = 1, ppSlideShowUseSlideTimings = 2 }
+    public enum PpSlideShowAdvanceMode { ppSlideShowManualAdvance = 1 }
 
     public class Application
     {
