@@ -1,9 +1,10 @@
-// Plain stand-in for DirectX.Capture (the webcam and microphone). It offers one camera and one
-// microphone; a take is a Windows Media file as long as the time between Start and Stop, made
-// by the system's ffmpeg from its test-pattern and tone sources.
+// Plain stand-in for DirectX.Capture (the webcam and microphone). It offers two cameras and two
+// microphones, each one of ffmpeg's test sources; a take is a Windows Media file that the
+// system's ffmpeg records in real time from the chosen pair between Start and Stop.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace DirectX.Capture
@@ -29,8 +30,13 @@ namespace DirectX.Capture
 
     public class Filters
     {
-        public FilterCollection VideoInputDevices = new FilterCollection(new Filter("Test pattern camera", @"@device:lavfi\testsrc"));
-        public FilterCollection AudioInputDevices = new FilterCollection(new Filter("Test tone microphone", @"@device:lavfi\sine"));
+        // A device's moniker names the ffmpeg source that it records.
+        public FilterCollection VideoInputDevices = new FilterCollection(
+            new Filter("Test pattern camera", @"@device:lavfi\testsrc=size=320x240:rate=30"),
+            new Filter("Colour bars camera", @"@device:lavfi\smptebars=size=320x240:rate=30"));
+        public FilterCollection AudioInputDevices = new FilterCollection(
+            new Filter("440 Hz tone microphone", @"@device:lavfi\sine=frequency=440"),
+            new Filter("880 Hz tone microphone", @"@device:lavfi\sine=frequency=880"));
     }
 
     public class AsfFormat
@@ -40,47 +46,69 @@ namespace DirectX.Capture
 
     public class Capture : IDisposable
     {
-        private readonly Stopwatch _clock = new Stopwatch();
+        private readonly Filter _video;
+        private readonly Filter _audio;
+        private Process _ffmpeg;
 
         public Capture(Filter videoDevice, Filter audioDevice, bool frameCompression)
         {
             if (videoDevice == null && audioDevice == null)
                 throw new ArgumentException("No video and no audio device given");
+            _video = videoDevice;
+            _audio = audioDevice;
             AsfFormat = new AsfFormat();
         }
 
         public Control PreviewWindow { get; set; }
         public AsfFormat AsfFormat { get; private set; }
         public string Filename { get; set; }
-        public bool Capturing { get { return _clock.IsRunning; } }
+        public bool Capturing { get { return _ffmpeg != null; } }
 
         public void Cue() { }
 
+        /// <summary>
+        /// Starts ffmpeg recording the devices (a null one leaves its stream out) into Filename,
+        /// whose Windows separators it is given as '/', and returns once ffmpeg reads them.
+        /// </summary>
         public void Start()
         {
-            _clock.Restart();
+            string args = "-y -hide_banner -nostats";
+            foreach (Filter device in new[] { _video, _audio })
+                if (device != null)
+                    args += " -re -f lavfi -i " + device.MonikerString.Substring(device.MonikerString.IndexOf('\\') + 1);
+            ProcessStartInfo psi = new ProcessStartInfo("ffmpeg", string.Format(
+                "{0} -c:v wmv2 -c:a wmav2 -f asf \"{1}\"", args, Filename.Replace('\\', '/')));
+            psi.UseShellExecute = false;
+            psi.RedirectStandardInput = true;
+            psi.RedirectStandardError = true;
+            // ffmpeg starts its clock just before it tells how to stop it.
+            ManualResetEvent reading = new ManualResetEvent(false);
+            _ffmpeg = Process.Start(psi);
+            _ffmpeg.ErrorDataReceived += (sender, e) =>
+            {
+                if (e.Data == null || e.Data.StartsWith("Press [q] to stop")) reading.Set();
+            };
+            _ffmpeg.BeginErrorReadLine();
+            reading.WaitOne();
         }
 
         /// <summary>
-        /// Writes the take to Filename, whose Windows separators ffmpeg is given as '/'; without a
-        /// Start before it, nothing is written.
+        /// Ends the take and waits until ffmpeg has closed the file; without a Start before it,
+        /// nothing is written.
         /// </summary>
         public void Stop()
         {
-            if (!_clock.IsRunning) return;
-            _clock.Stop();
-            string seconds = _clock.Elapsed.TotalSeconds.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
-            ProcessStartInfo psi = new ProcessStartInfo("ffmpeg", string.Format(
-                "-nostdin -y -v error -f lavfi -i testsrc=size=320x240:rate=30 -f lavfi -i sine=frequency=440 " +
-                "-t {0} -c:v wmv2 -c:a wmav2 -f asf \"{1}\"", seconds, Filename.Replace('\\', '/')));
-            psi.UseShellExecute = false;
-            using (Process p = Process.Start(psi))
-                p.WaitForExit();
+            if (_ffmpeg == null) return;
+            _ffmpeg.StandardInput.Write('q');
+            _ffmpeg.StandardInput.Close();
+            _ffmpeg.WaitForExit();
+            _ffmpeg.Dispose();
+            _ffmpeg = null;
         }
 
         public void Dispose()
         {
-            _clock.Stop();
+            Stop();
         }
     }
 }

@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DirectX.Capture;
 using Xunit;
 
 namespace NorlaRex.Tests
@@ -52,7 +54,9 @@ namespace NorlaRex.Tests
                 Assert.All(lines, l => Assert.EndsWith("000guyhiopwauodf.wmv", l));
                 double recorded = lines.Sum(l => double.Parse(l.Split(';')[1]));
                 Assert.InRange(recorded, 2.9, 4.0);
-                Assert.InRange(Seconds(h.WorkPath + "000guyhiopwauodf.wmv") - recorded, -0.3, 0.3);
+                // Capture.Start returns once ffmpeg reads the devices; the margin allows for ffmpeg's
+                // start-up and for closing the file, which the last slide's time includes.
+                Assert.InRange(Seconds(h.WorkPath + "000guyhiopwauodf.wmv") - recorded, -1.0, 0.5);
                 Assert.Equal("Resume", h.Get<Button>("buStart").Text);
 
                 Record(h, 1000);
@@ -64,21 +68,27 @@ namespace NorlaRex.Tests
         }
 
         [Fact]
-        public void DeviceMenusListTheDevicesAndSwitchTheCapture()
+        public void DeviceMenusSelectTheSavedDevicesAndSwitchTheCapture()
         {
             using (Harness h = new Harness())
             {
+                h.Settings.CamName = "Test pattern camera";
+                h.Settings.MicName = "440 Hz tone microphone";
                 h.Start(true);
-                ToolStripMenuItem audio = h.Get<ToolStripMenuItem>("tsmiAudio");
-                ToolStripMenuItem video = h.Get<ToolStripMenuItem>("tsmiVideo");
-                Assert.True(((ToolStripMenuItem)Assert.Single(audio.DropDownItems)).Checked);
-                ToolStripMenuItem camera = (ToolStripMenuItem)Assert.Single(video.DropDownItems);
-                Assert.True(camera.Checked);
+                ToolStripMenuItem[] mics = h.Get<ToolStripMenuItem>("tsmiAudio").DropDownItems.Cast<ToolStripMenuItem>().ToArray();
+                ToolStripMenuItem[] cameras = h.Get<ToolStripMenuItem>("tsmiVideo").DropDownItems.Cast<ToolStripMenuItem>().ToArray();
+                Assert.Equal(new[] { true, false }, mics.Select(m => m.Checked));
+                Assert.Equal(new[] { true, false }, cameras.Select(c => c.Checked));
 
-                object before = h.Get<object>("capture");
-                camera.PerformClick();
-                Assert.NotSame(before, h.Get<object>("capture"));
-                Assert.True(camera.Checked);
+                cameras[1].PerformClick();
+                Assert.Equal(new[] { false, true }, cameras.Select(c => c.Checked));
+                object capture = h.Get<object>("capture");
+                Func<string, string> device = field => ((Filter)capture.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(capture)).Name;
+                Assert.Equal("Colour bars camera", device("_video"));
+                Assert.Equal("440 Hz tone microphone", device("_audio"));
+
+                h.Form.DoBeforeExit();
+                Assert.Equal("Colour bars camera", new apSettings(Path.Combine(h.Dir, "settings")).CamName);
             }
         }
     }
