@@ -15,18 +15,27 @@ namespace NorlaRex.Tests
             Assert.True(h.Enabled("buPreview"));
         }
 
+        /// <summary>
+        /// Three slides and a take of 1.2 s, saved as talk.ap2 in the harness's folder.
+        /// </summary>
+        private static string SaveTalk(Harness h)
+        {
+            h.LoadSlides(3);
+            RecordTests.Record(h, 1200);
+            string talk = Path.Combine(h.Dir, "talk.ap2");
+            h.Answers.Enqueue(talk);
+            h.Click("tsmiSave");
+            return talk;
+        }
+
         [Fact]
         public void SavedProjectOpensFromTheMenuAndTheCommandLine()
         {
             using (Harness h = new Harness())
             {
                 h.Start(true);
-                h.LoadSlides(3);
-                RecordTests.Record(h, 1200);
+                string talk = SaveTalk(h);
                 string recorded = TimeSpan.FromSeconds(h.Get<TimingData>("timingData").FilmTajm).ToString();
-                string talk = Path.Combine(h.Dir, "talk.ap2");
-                h.Answers.Enqueue(talk);
-                h.Click("tsmiSave");
                 Assert.NotEqual((byte)'P', File.ReadAllBytes(talk)[0]);
 
                 h.Click("tsmiNew");
@@ -51,6 +60,29 @@ namespace NorlaRex.Tests
                     second.Start(true, talk);
                     AssertOpened(second, recorded);
                     Assert.EndsWith(": " + talk, second.Form.Text);
+                }
+            }
+        }
+
+        [Fact]
+        public void ATakeRecordedInAnOpenedProjectGetsTheNextNumber()
+        {
+            using (Harness h = new Harness())
+            {
+                h.Start(true);
+                string talk = SaveTalk(h);
+                byte[] firstTake = File.ReadAllBytes(h.WorkPath + "000guyhiopwauodf.wmv");
+
+                using (Harness second = new Harness())
+                {
+                    second.Start(true, talk);
+                    RecordTests.Record(second, 800);
+                    Assert.Equal(firstTake, File.ReadAllBytes(second.WorkPath + "000guyhiopwauodf.wmv"));
+                    string[] lines = File.ReadAllLines(second.WorkPath + "guyhiopwauodf1.tnf");
+                    Assert.Equal(2, lines.Length);
+                    Assert.EndsWith("000guyhiopwauodf.wmv", lines[0]);
+                    Assert.EndsWith("001guyhiopwauodf.wmv", lines[1]);
+                    Assert.True(File.Exists(second.WorkPath + "001guyhiopwauodf.wmv"));
                 }
             }
         }

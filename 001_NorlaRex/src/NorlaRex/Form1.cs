@@ -1536,6 +1536,9 @@ namespace NorlaRex
                 if (File.Exists(workpath + timingfile))
                 {
                     timingData.Read(workpath + timingfile);
+                    // The next take gets the number after the last take's "000" prefix.
+                    if (timingData.Count > 0)
+                        namePrefixM = int.Parse(Path.GetFileName(timingData.Select(timingData.Count - 1).MoviePath).Substring(0, 3)) + 1;
                     int x = timingData.FilmTajm;
                     if (x > 0)
                     {
