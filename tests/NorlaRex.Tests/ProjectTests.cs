@@ -65,6 +65,27 @@ namespace NorlaRex.Tests
         }
 
         [Fact]
+        public void CancellingSaveAsKeepsANewTakeUnsaved()
+        {
+            using (Harness h = new Harness())
+            {
+                h.Start(true);
+                string talk = SaveTalk(h);
+                RecordTests.Record(h, 800);
+                string title = h.Form.Text;
+                h.Messages.Clear();
+                h.Click("tsmiSaveAs");
+                Assert.Empty(h.Messages);
+                Assert.Equal(title, h.Form.Text);
+                Assert.Equal(talk, h.Get<string>("current_ap2_file"));
+
+                h.Answers.Enqueue(DialogResult.No);
+                h.Click("tsmiExit");
+                Assert.Equal(new[] { "Presentation Not Saved|You have not saved. Really Exit?" }, h.Messages);
+            }
+        }
+
+        [Fact]
         public void ATakeRecordedInAnOpenedProjectGetsTheNextNumber()
         {
             using (Harness h = new Harness())

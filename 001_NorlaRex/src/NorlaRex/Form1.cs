@@ -551,7 +551,9 @@ namespace NorlaRex
 
         private void tsmiSaveAs_Click(object sender, EventArgs e)
         {
-            current_ap2_file = _worksp.SaveAsInteractive();
+            string saved = _worksp.SaveAsInteractive();
+            if (saved == null) return; // cancelled: the previous path stays
+            current_ap2_file = saved;
             saved_presentation = true;
             do_open(false); // open nytt workspace
         }
