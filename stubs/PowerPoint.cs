@@ -175,13 +175,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Width
         {
             get { return _form.Width; }
-            set { OnWindow(() => _form.Width = (int)Math.Round(value)); }
+            set { OnWindow(() => _form.Size = _form.Wanted = new Size((int)Math.Round(value), _form.Wanted.Height)); }
         }
 
         public float Height
         {
             get { return _form.Height; }
-            set { OnWindow(() => _form.Height = (int)Math.Round(value)); }
+            set { OnWindow(() => _form.Size = _form.Wanted = new Size(_form.Wanted.Width, (int)Math.Round(value))); }
         }
 
         public int HWND { get { return (int)_form.WindowHandle; } }
@@ -215,6 +215,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal readonly List<Bitmap> Slides;
         internal int Current;
         internal IntPtr WindowHandle;
+        // The size last set. Under Mono the X server's late notice of an earlier resize can put
+        // back the size from before it; the size last set stands until it is set again.
+        internal Size Wanted;
 
         internal ShowForm(List<Bitmap> slides)
         {
@@ -222,11 +225,19 @@ namespace Microsoft.Office.Interop.PowerPoint
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.Manual;
             Bounds = Screen.PrimaryScreen.Bounds;
+            Wanted = Size;
             BackColor = Color.Black;
             TopMost = true;
             ShowInTaskbar = false;
             DoubleBuffered = true;
             WindowHandle = Handle;
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_WINDOWPOSCHANGED = 0x0047;
+            base.WndProc(ref m);
+            if (m.Msg == WM_WINDOWPOSCHANGED && Size != Wanted) Size = Wanted;
         }
 
         protected override void OnPaint(PaintEventArgs e)
