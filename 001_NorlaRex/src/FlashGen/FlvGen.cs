@@ -38,7 +38,7 @@ namespace FlashGen
                 FileInfo fi;
                 Stream fs;
                 string destfile2 = sourcefile[0] + ".tot.mpg";
-                bw = new BinaryWriter(File.OpenWrite(destfile2));
+                bw = new BinaryWriter(File.Create(destfile2));
                 int a = 0;
                 foreach(string sourcefile2 in sourcefile)
                 {
@@ -47,13 +47,14 @@ namespace FlashGen
                     p.StartInfo.UseShellExecute = false;
                     p.StartInfo.CreateNoWindow = true;
                     p.StartInfo.FileName = appdir + @"bin\ffmpeg.exe";
-                    p.StartInfo.Arguments = string.Format(" -i \"{0}\" -f mpeg -vcodec mpeg2video -acodec mp3 -ar 22050 -ab 32k -r 30 \"{1}\" ", sourcefile2, destfile);
+                    p.StartInfo.Arguments = string.Format(" -i \"{0}\" -y -f mpeg -vcodec mpeg2video -acodec mp3 -ar 22050 -ab 32k -r 30 \"{1}\" ", sourcefile2, destfile);
                     p.Start();
-                    // Close releases the process handle without waiting for ffmpeg to exit.
+                    // Waits for ffmpeg to exit, so the .mpg is read only once it is complete.
+                    p.WaitForExit();
                     p.Close();
                     bool h = false;
-                    // Retries until the .mpg can be opened, since opening throws while it does not
-                    // exist yet.
+                    // Opening throws when ffmpeg wrote no .mpg; the conversion then fails with
+                    // that error.
                     while(h == false)
                     {
                         try
@@ -66,9 +67,9 @@ namespace FlashGen
                             br.Close();
                             bw.Write(tempa, a, tempa.Length);
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            h = false;
+                            throw new Exception("Could not convert " + sourcefile2 + " to MPEG.", ex);
                         }
                         
                     }
@@ -91,6 +92,8 @@ namespace FlashGen
             string p2args = " -i \"{0}\" -y -v -v -ar 22050 -acodec mp3 -f flv -vcodec flv -s {2}x{3} -r 15 \"{1}\" ";
             p2info.Arguments = string.Format(p2args, sourcefile[0], dest_flv, flvWidth, flvHeight);
             p2.Start();
+            // Returns only when ffmpeg has written the FLV.
+            p2.WaitForExit();
             p2.Close();
 
         }

@@ -54,6 +54,9 @@ namespace FlashGen
         #endregion
 
         private const float _framerate = 15; // hard
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         private const int seeklength = 0x1e;
 
         /// <summary>
@@ -185,9 +188,10 @@ namespace FlashGen
             fm.SCRIPT_Push("Loading <");
             fm.SCRIPT_Push("loaded");
             fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_GETVARIABLE);
-            fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_ADD);
+            fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_ADD2);
             fm.SCRIPT_Push("% completed>...");
             fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_ADD2);
+            fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_SETVARIABLE);
 
             fm.SCRIPT_GetVariable("loadedb");
             // Compared against "loadedb", the raw byte count, not the percentage.
@@ -213,8 +217,8 @@ namespace FlashGen
             
             //add flv file to movie, force flash to write a file resource 
             int vid = -1;
-            // Loops until the file can be read; there is no limit, so a source that never becomes
-            // readable keeps this method here forever.
+            // FlvGen has finished the file, so one that cannot be read ends the generation with
+            // that error.
             while (true)
             {
                 try
@@ -224,9 +228,9 @@ namespace FlashGen
                     vid = fm.AddVideoFromFileName(s + ".flv");
                     break;
                 }
-                catch
+                catch (Exception ex)
                 {
-                    ; //source not droped yet, try again
+                    throw new Exception("Could not read the video " + s + ".flv", ex);
                 }
             }
             _log.Log("SwfGen.Go() after AddVideoFromFileName" + s);
@@ -420,11 +424,12 @@ namespace FlashGen
             {
 
 
-                // Each call creates a new GDI bitmap handle, and none of them is released here.
+                // Each call creates a new GDI bitmap handle, released once the image is loaded.
                 IntPtr j = imagelist[i].GetHbitmap();
                 int emptyimg = fm.AddEmptyImage();
 
                 fm.IMAGE_LoadFromHandle((uint)j);
+                DeleteObject(j);
 
                 _log.Log("loaded image from: " + ((uint)j).ToString());
 
@@ -457,11 +462,12 @@ namespace FlashGen
             int a_a_ = fm.AddScript();            
 
 
-            // Sets scaleMode to noScale so the player keeps pixel sizes when the window is
+            // Sets Stage.scaleMode to noScale so the player keeps pixel sizes when the window is
             // resized.
+            fm.SCRIPT_GetVariable("Stage");
             fm.SCRIPT_Push("scaleMode");
             fm.SCRIPT_Push("noScale");
-            fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_SETVARIABLE);
+            fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_SETMEMBER);
 
             fm.SetFrameActions(a_a_);
             fm.ShowFrame(1);
