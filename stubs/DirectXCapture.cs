@@ -30,11 +30,16 @@ namespace DirectX.Capture
 
     public class Filters
     {
+        /// <summary>
+        /// Set by a test for a machine with no camera and no microphone.
+        /// </summary>
+        public static bool Unplugged;
+
         // A device's moniker names the ffmpeg source that it records.
-        public FilterCollection VideoInputDevices = new FilterCollection(
+        public FilterCollection VideoInputDevices = Unplugged ? new FilterCollection() : new FilterCollection(
             new Filter("Test pattern camera", @"@device:lavfi\testsrc=size=320x240:rate=30"),
             new Filter("Colour bars camera", @"@device:lavfi\smptebars=size=320x240:rate=30"));
-        public FilterCollection AudioInputDevices = new FilterCollection(
+        public FilterCollection AudioInputDevices = Unplugged ? new FilterCollection() : new FilterCollection(
             new Filter("440 Hz tone microphone", @"@device:lavfi\sine=frequency=440"),
             new Filter("880 Hz tone microphone", @"@device:lavfi\sine=frequency=880"));
     }

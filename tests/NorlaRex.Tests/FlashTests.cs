@@ -65,6 +65,41 @@ namespace NorlaRex.Tests
                 Harness.Pump(() => File.Exists(swf) && !h.Get<System.ComponentModel.BackgroundWorker>("bwGenerateFlashFile").IsBusy);
                 Assert.Equal(ExpectedFrames(h), Header(swf)[3]);
                 Assert.True(File.Exists(h.WorkPath + "000guyhiopwauodf.wmv.tot.mpg"));
+
+                // Exporting again replaces the earlier copy once the dialog's question is answered.
+                h.Answers.Enqueue(copy);
+                h.Answers.Enqueue(System.Windows.Forms.DialogResult.Yes);
+                h.Click("tsmiExportFlash");
+                Assert.Equal(File.ReadAllBytes(swf), File.ReadAllBytes(copy));
+            }
+        }
+
+        [Fact]
+        public void AMovieThatCannotBeMadeIsReportedAndOpensNothing()
+        {
+            using (Harness h = new Harness())
+            {
+                h.Start(true);
+                h.LoadSlides(3);
+                RecordTests.Record(h, 1000);
+                File.WriteAllText(h.WorkPath + "000guyhiopwauodf.wmv", "not a movie");
+                System.ComponentModel.BackgroundWorker worker = h.Get<System.ComponentModel.BackgroundWorker>("bwGenerateFlashFile");
+
+                // Save / Publish twice and Preview while the movie is being made.
+                h.Get<System.Windows.Forms.Button>("buSavePub").PerformClick();
+                h.Get<System.Windows.Forms.Button>("buSavePub").PerformClick();
+                h.Get<System.Windows.Forms.Button>("buPreview").PerformClick();
+                Harness.Pump(() => !worker.IsBusy && h.Messages.Count > 0);
+                Assert.StartsWith("Error|Could not read the video", Assert.Single(h.Messages));
+                Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Publish>());
+                Assert.True(h.Enabled("buPreview"));
+
+                // With two takes, a take that cannot be converted ends the joining.
+                RecordTests.Record(h, 1000);
+                h.Messages.Clear();
+                h.Click("buPreview");
+                Harness.Pump(() => !worker.IsBusy && h.Messages.Count > 0);
+                Assert.StartsWith("Error|Could not convert", Assert.Single(h.Messages));
             }
         }
     }

@@ -127,9 +127,9 @@ namespace NorlaRex.Tests
 
         private void AnswerDialogs(object sender, EventArgs e)
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            // Only the topmost modal form: a file dialog waits while its own question is open.
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).Reverse().Take(1).ToList())
             {
-                if (!f.Modal) continue;
                 FieldInfo text = f.GetType().GetField("msgbox_text", Any);
                 FieldInfo owner = f.GetType().GetField("owner", Any);
                 if (text != null)
@@ -148,7 +148,8 @@ namespace NorlaRex.Tests
                     Func<string, Control> part = name => (Control)typeof(FileDialog).GetField(name, Any).GetValue(dialog);
                     bool named = Answers.Count > 0 && Answers.Peek() is string;
                     if (named) part("fileNameComboBox").Text = (string)Answers.Dequeue();
-                    ((Button)part(named ? "openSaveButton" : "cancelButton")).PerformClick();
+                    // Pressed after this tick, so that a later tick answers a question it asks.
+                    f.BeginInvoke(new Action(((Button)part(named ? "openSaveButton" : "cancelButton")).PerformClick));
                 }
             }
         }

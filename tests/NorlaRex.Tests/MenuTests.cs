@@ -105,12 +105,12 @@ namespace NorlaRex.Tests
             {
                 string file = Path.Combine(h.Dir, "langfile.csv");
                 string english = File.ReadAllLines(file)[0];
-                File.AppendAllText(file, "\n<>;<menulabel=Test>;" + english.Split(new[] { ';' }, 3)[2].Replace(";Record;", ";Rec;"));
+                File.AppendAllText(file, "\n<>;<menulabel=Test Lang>;" + english.Split(new[] { ';' }, 3)[2].Replace(";Record;", ";Rec;"));
                 h.Lang = new LanguageFile(file, h.Log);
                 h.Start(true);
 
                 ToolStripMenuItem languages = h.Get<ToolStripMenuItem>("tsmiLanguage");
-                Assert.Equal(new[] { "English", "Test" }, languages.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "English", "Test Lang" }, languages.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
                 languages.DropDownItems[1].PerformClick();
                 Assert.Equal("Rec", h.Get<Button>("buStart").Text);
 
@@ -154,9 +154,10 @@ namespace NorlaRex.Tests
                 string work = h.Form.Workspace.directory;
                 string saved = Path.Combine(h.Dir, "exit.ap2");
 
+                // No keeps the window open.
                 h.Answers.Enqueue(DialogResult.No);
                 h.Click("tsmiExit");
-                Assert.False(h.Form.Visible);
+                Assert.True(h.Form.Visible);
 
                 h.Answers.Enqueue(DialogResult.Yes);
                 h.Answers.Enqueue(saved);

@@ -11,9 +11,12 @@ namespace NorlaRex.Tests
             using (Harness h = new Harness())
             {
                 h.Start(true);
+                System.Action<Keys> key = k => h.Call("key_Down", h.Form, new KeyEventArgs(k));
+                // Without slides the keys do nothing.
+                key(Keys.Right);
+                key(Keys.Left);
                 h.LoadSlides(5);
                 ImageDir iDir = h.Get<ImageDir>("iDir");
-                System.Action<Keys> key = k => h.Call("key_Down", h.Form, new KeyEventArgs(k));
 
                 h.Click("buNext");
                 key(Keys.Right);

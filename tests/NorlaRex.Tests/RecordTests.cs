@@ -68,6 +68,26 @@ namespace NorlaRex.Tests
         }
 
         [Fact]
+        public void WithoutCameraAndMicrophoneRecordIsNotOffered()
+        {
+            Filters.Unplugged = true;
+            try
+            {
+                using (Harness h = new Harness())
+                {
+                    h.Start(true);
+                    Assert.StartsWith("No Audio and/or Video input device(s) found.|", Assert.Single(h.Messages));
+                    h.LoadSlides(2);
+                    Assert.False(h.Enabled("buStart"));
+                }
+            }
+            finally
+            {
+                Filters.Unplugged = false;
+            }
+        }
+
+        [Fact]
         public void DeviceMenusSelectTheSavedDevicesAndSwitchTheCapture()
         {
             using (Harness h = new Harness())

@@ -138,14 +138,13 @@ namespace NorlaRex
             bool okAudio = false;
             bool okVideo = false;
             // Any failure while listing devices leaves both flags false, which leads to the stop
-            // message below. AudioVideoOK becomes true as soon as the listing works, even if no
-            // devices were found.
+            // message below. AudioVideoOK becomes true only when both kinds of device were found.
             try
             {
                 filters = new Filters();
                 if (filters.AudioInputDevices.Count > 0) okAudio = true;
                 if (filters.VideoInputDevices.Count > 0) okVideo = true;
-                AudioVideoOK = true;
+                AudioVideoOK = okAudio && okVideo;
             }
             catch
             {
@@ -487,6 +486,8 @@ namespace NorlaRex
             _settings.Save();
             _worksp.Reset();
             File.Delete(_htmlPreviewFileName);
+            // The empty file that GetTempFileName made for the name.
+            File.Delete(Path.ChangeExtension(_htmlPreviewFileName, null));
             // The capture is stopped only if it is actually recording. A null or disposed capture
             // is skipped.
             if (SafeCapturingTest(capture))
@@ -573,7 +574,8 @@ namespace NorlaRex
 
                 if (sf.ShowDialog() == DialogResult.OK)
                 {
-                    File.Copy(pto_swf, sf.FileName);
+                    // The dialog has already asked before an existing file is replaced.
+                    File.Copy(pto_swf, sf.FileName, true);
                 }
             }
             else
@@ -1076,6 +1078,7 @@ namespace NorlaRex
                 {
                     oldItem.Checked = false;
                     item.Checked = true;
+                    oldItem = item;
                     audioDevice = d;
                     setFirst = false;
                 }
@@ -1083,6 +1086,7 @@ namespace NorlaRex
                 {
                     oldItem.Checked = false;
                     item.Checked = true;
+                    oldItem = item;
                     audioDevice = d;
                 }
 
@@ -1108,6 +1112,7 @@ namespace NorlaRex
                 {
                     oldItem.Checked = false;
                     item.Checked = true;
+                    oldItem = item;
                     videoDevice = d;
                     setFirstC = false;
                 }
@@ -1115,6 +1120,7 @@ namespace NorlaRex
                 {
                     oldItem.Checked = false;
                     item.Checked = true;
+                    oldItem = item;
                     videoDevice = d;
 
                 }
@@ -1175,8 +1181,9 @@ namespace NorlaRex
             if ((_settings.Password.Length > 0 && _settings.Server.Length > 0 && _settings.FtpUser.Length > 0 && _settings.Port.Length > 0) || DEMO)
             {
                 // If the Flash file already exists, the publish window opens at once. Otherwise it
-                // is generated first, and the completion handler opens the window.
-                if (publishing || File.Exists(_worksp.directory + presentationfile))
+                // is generated first, and the completion handler opens the window; a generation
+                // already running is left to finish.
+                if (File.Exists(_worksp.directory + presentationfile))
                 {
                     Hashtable meta = new Hashtable();
                     meta.Add("movie", _worksp.directory + presentationfile);
@@ -1192,7 +1199,8 @@ namespace NorlaRex
                     publishing = true;
                     pbSavePub.Visible = true;
 
-                    bwGenerateFlashFile.RunWorkerAsync();
+                    if (!bwGenerateFlashFile.IsBusy)
+                        bwGenerateFlashFile.RunWorkerAsync();
                 }
             }
             else
@@ -1240,8 +1248,15 @@ namespace NorlaRex
             tsmiPreview.Enabled = true;
             pbSavePub.Visible = false;
             pbPreview.Visible = false;
-            pbPreview.Enabled = true;
-            if (publishing)
+            buPreview.Enabled = true;
+            if (e.Error != null)
+            {
+                // No movie was made, so neither the publish window nor the preview opens.
+                publishing = false;
+                preview_flag = false;
+                MessageBox.Show(e.Error.Message, "Error");
+            }
+            else if (publishing)
             {
                 Hashtable meta = new Hashtable();
                 meta.Add("movie", _worksp.directory + presentationfile);
@@ -1309,16 +1324,16 @@ namespace NorlaRex
                 case (int)Keys.PageDown:
                 case (int)Keys.Down:
                 case (int)Keys.Right:
-                    // next slide (4)
+                    // next slide (4); like the disabled Next button, nothing without slides
                     _logger.Log("next slide");
-                    _update_main_slide(true);
+                    if (buNext.Enabled) _update_main_slide(true);
                     break;
                 case (int)Keys.PageUp:
                 case (int)Keys.Up:
                 case (int)Keys.Left:
                     // previous slide (3)
                     _logger.Log("previous slide");
-                    _update_main_slide(false);
+                    if (buNext.Enabled) _update_main_slide(false);
                     break;
                 case (int)Keys.Home:
                 case (int)Keys.End:
@@ -1478,7 +1493,9 @@ namespace NorlaRex
                 pbPreview.Visible = true;
                 buPreview.Enabled = false;
 
-                bwGenerateFlashFile.RunWorkerAsync();
+                // A generation already running for Save / Publish is left to finish.
+                if (!bwGenerateFlashFile.IsBusy)
+                    bwGenerateFlashFile.RunWorkerAsync();
             }
         }
         #endregion
@@ -1585,7 +1602,10 @@ namespace NorlaRex
                     Close();
                 }
             }
-            Close();
+            else
+            {
+                Close();
+            }
         }
         /// <summary>
         /// A null or disposed capture counts as not recording, so callers can test it without a
@@ -1690,7 +1710,7 @@ namespace NorlaRex
         private string _timestamp()
         {
             DateTime dt = DateTime.Now;
-            return dt.ToShortDateString() + String.Format(" {0}:{1}:{2}:{3} ", DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second, DateTime.Now.Millisecond);
+            return dt.ToShortDateString() + String.Format(" {0}:{1}:{2}:{3} ", dt.Hour, dt.Minute, dt.Second, dt.Millisecond);
         }
 
         #endregion
