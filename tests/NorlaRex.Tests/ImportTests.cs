@@ -33,7 +33,7 @@ namespace NorlaRex.Tests
                 // GDI+ opens files without Mono's mapping of '\\'.
                 string work = h.WorkPath.Replace('\\', '/');
                 Rectangle screen = Screen.PrimaryScreen.Bounds;
-                double scale = Math.Max(640.0 / screen.Width, 480.0 / screen.Height);
+                double scale = Math.Min(640.0 / screen.Width, 480.0 / screen.Height);
                 for (int i = 1; i <= 3; i++)
                 {
                     using (Bitmap jpeg = new Bitmap(string.Format("{0}0Slide{1:000}.jpeg", work, i)))
@@ -49,6 +49,13 @@ namespace NorlaRex.Tests
                 Assert.Equal(3, Directory.GetFiles(work, "*.jpeg").Length);
                 Assert.NotNull(h.Get<PictureBox>("pbSlide").Image);
                 Assert.NotNull(h.Get<PictureBox>("pbn2").Image);
+
+                // A box wider than the screen: the small image still fits in it.
+                string wide = Path.Combine(h.Dir, "wide") + "/";
+                Directory.CreateDirectory(wide);
+                PPTDump.PowerPointDump.Instance.Dump(deck, wide, 640, 200, screen.Width, screen.Height, 0, false);
+                using (Bitmap jpeg = new Bitmap(wide + "0Slide001.jpeg"))
+                    Assert.True(jpeg.Width <= 640 && jpeg.Height <= 200, jpeg.Size.ToString());
             }
         }
 

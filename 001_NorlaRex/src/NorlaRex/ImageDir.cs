@@ -118,7 +118,9 @@ namespace NorlaRex
 
                 StreamReader sr = new StreamReader(large);
 
-                _imagesLarge[i] = new Bitmap(sr.BaseStream);
+                // A copy, since a bitmap needs its stream for as long as it is used.
+                using (Bitmap fromStream = new Bitmap(sr.BaseStream))
+                    _imagesLarge[i] = new Bitmap(fromStream);
                 sr.Close();
                 sr.Dispose();
             }
@@ -288,6 +290,7 @@ namespace NorlaRex
             }
             Bitmap b = Original(i);
             Bitmap smaller = (Bitmap)b.GetThumbnailImage(Width, Height, null, IntPtr.Zero);
+            b.Dispose();
             return smaller;
         }
 
@@ -326,6 +329,7 @@ namespace NorlaRex
             }
             Bitmap b = Original(i);
             Bitmap smaller = (Bitmap)b.GetThumbnailImage(WidthThumb, HeightThumb, null, IntPtr.Zero);
+            b.Dispose();
             return smaller;
         }
     }

@@ -134,7 +134,7 @@ namespace NorlaRex
             _log = mylog;
             if (File.Exists(path))
             {
-                _log.Log("found lang file:path");
+                _log.Log("found lang file:" + path);
                 loadFile(path);
             }
             else
@@ -208,9 +208,9 @@ namespace NorlaRex
                     if (s_active.Equals("<active>")) _activeIndex = i;
                     al.RemoveAt(0);
                     string s_menu = (string)al[0];
-                    // Takes the non-space text between '=' and the closing '>'. A label without a
-                    // match throws at c[0].
-                    Regex r = new Regex(@"=(\S+)>+$");
+                    // Takes the text between '=' and the closing '>'. A label without a match throws
+                    // at c[0].
+                    Regex r = new Regex(@"=([^>]+)>");
                     Match m = r.Match(s_menu);
                     GroupCollection g = m.Groups;
                     CaptureCollection c = g[1].Captures;
@@ -264,11 +264,11 @@ namespace NorlaRex
 
         #region IEnumerator members
         /// <summary>
-        /// Returns itself without resetting, so a second foreach starts where the last one stopped
-        /// unless Reset is called.
+        /// Returns itself, reset, so each foreach goes through all the languages.
         /// </summary>
         public IEnumerator GetEnumerator()
         {
+            Reset();
             return this;
         }
 

@@ -52,6 +52,7 @@ namespace NorlaRex
                     log.Log(ex.Message, true);
                     MessageBox.Show(ex.Message, "Critical error creating Common Appdata directory.");
                     Application.Exit();
+                    return;
                 }
             }
             Form1 form1 = new Form1();
@@ -159,7 +160,7 @@ namespace NorlaRex
             // Get the AssemblyName
             myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
             System.Reflection.AssemblyName a = myAssembly.GetName();
-            _FriendlyVersion = string.Format("{0}.{1}.{2}.{3}", a.Version.Major, a.Version.Minor, a.Version.MajorRevision, a.Version.MinorRevision);
+            _FriendlyVersion = string.Format("{0}.{1}.{2}.{3}", a.Version.Major, a.Version.Minor, a.Version.Build, a.Version.Revision);
             object[] attributes = myAssembly.GetCustomAttributes(false);
             // Title stays null when the assembly has no AssemblyTitle attribute.
             foreach (object myAttribute in attributes)

@@ -14,6 +14,7 @@ namespace NorlaRex
 
 			RegistryKey _Rsubkey =  _Rkey.OpenSubKey(@"HARDWARE\DESCRIPTION\System\CentralProcessor\0");
 			_processor  = (string)_Rsubkey.GetValue("ProcessorNameString");
+			_Rsubkey.Close();
 		}
 
 		public string ProcessorName

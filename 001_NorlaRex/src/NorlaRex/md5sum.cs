@@ -25,7 +25,7 @@ namespace NorlaRex
 
 		public string MD5SUM(FileInfo fi)
 		{ 
-			FileStream fs = new FileStream(fi.FullName,FileMode.Open); 
+			FileStream fs = new FileStream(fi.FullName,FileMode.Open,FileAccess.Read); 
 			//Create md5 Crypto Class
 			MD5 md5 = new MD5CryptoServiceProvider();
 			//Create read bytes from the file stream

@@ -48,6 +48,7 @@ namespace NorlaRex.Watermark
             // inside the image.
             for (int i = maxFontSize; i > 0; i--)
             {
+                font.Dispose();
                 font = new Font(fontName, i, fontStyle);
                 SizeF size_of_string = _graphics.MeasureString(waterMarkText, font,int.MaxValue);
                 double sine_of_angle = Math.Sin(angle * (Math.PI / 180.0));
@@ -66,6 +67,8 @@ namespace NorlaRex.Watermark
             // Rotating by the diagonal angle makes the text run from top-left to bottom-right.
             _graphics.RotateTransform((float) angle);
             _graphics.DrawString(waterMarkText, font, new SolidBrush(color), new Point((int)rotate_length, 0), string_format);
+            font.Dispose();
+            _graphics.Dispose();
             return _bitmap;
         }
     }
