@@ -68,7 +68,7 @@ namespace NorlaRex.Tests
 
                 // Exporting again replaces the earlier copy once the dialog's question is answered.
                 h.Answers.Enqueue(copy);
-                h.Answers.Enqueue(System.Windows.Forms.DialogResult.Yes);
+                h.Answers.Enqueue(System.Windows.Forms.DialogResult.OK);
                 h.Click("tsmiExportFlash");
                 Assert.Equal(File.ReadAllBytes(swf), File.ReadAllBytes(copy));
             }
