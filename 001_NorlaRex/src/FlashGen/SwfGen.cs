@@ -54,10 +54,10 @@ namespace FlashGen
         #endregion
 
         private const float _framerate = 15; // hard
+        private const int seeklength = 0x1e;
 
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr hObject);
-        private const int seeklength = 0x1e;
 
         /// <summary>
         /// Copies durations, images and video names out of the timing data per slide; slide order
