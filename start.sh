@@ -17,6 +17,6 @@ export PATH="$here/stubs:$PATH"
 if [ "$1" = --test ]; then
   exec xvfb-run -a dotnet test "$here/NorlaRex.sln"
 fi
-exe="$here/001_NorlaRex/bin/Debug/net48/NorlaRex.exe"
+exe="$here/NorlaRex/bin/Debug/net48/NorlaRex.exe"
 [ -f "$exe" ] || dotnet build "$here/NorlaRex.sln" >/dev/null || exit 1
 exec mono "$exe" "$@"
