@@ -87,10 +87,8 @@ namespace FlashGen
             p2.StartInfo.UseShellExecute = false;
             // An empty list throws here at sourcefile[0].
             if(!File.Exists((string)sourcefile[0])) throw new Exception("video is missing");
-            ProcessStartInfo p2info = p2.StartInfo;
             // {2}x{3} is the output frame size. Audio is 22050 Hz and video is 15 fps.
-            string p2args = " -i \"{0}\" -y -v -v -ar 22050 -acodec mp3 -f flv -vcodec flv -s {2}x{3} -r 15 \"{1}\" ";
-            p2info.Arguments = string.Format(p2args, sourcefile[0], dest_flv, flvWidth, flvHeight);
+            p2.StartInfo.Arguments = string.Format(" -i \"{0}\" -y -v -v -ar 22050 -acodec mp3 -f flv -vcodec flv -s {2}x{3} -r 15 \"{1}\" ", sourcefile[0], dest_flv, flvWidth, flvHeight);
             p2.Start();
             // Returns only when ffmpeg has written the FLV.
             p2.WaitForExit();

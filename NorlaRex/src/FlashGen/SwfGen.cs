@@ -89,7 +89,7 @@ namespace FlashGen
 
                 durationarray[i] = sd.Duration;
 
-                imagelist[i] = iDir.Img(sd.Bmap);
+                imagelist[i] = iDir.Img(sd.ImageIndex);
 
                 videoname[i] = sd.MoviePath;
             }
@@ -107,7 +107,7 @@ namespace FlashGen
             ArrayList vids = new ArrayList(); //keep unique video files
 
             string prevname = null;             //assuming subsequent containig same video
-            string s = videoname[0];            //end up with complete video files vids
+            string firstVideo = videoname[0];   //end up with complete video files vids
 
             // Drops only consecutive repeats, so a video that comes back after another one is
             // listed again.
@@ -126,7 +126,6 @@ namespace FlashGen
             //Combine all flv files into one flv file
             FlvGen flvg = new FlvGen((string)vids[0] + ".flv", vids, appdir, vidsize);
             flvg.CreateFlv();
-            int slidesno = slidecount;
             
             //create the decorated swf
             Wrapper wrapper = new Wrapper();
@@ -205,7 +204,7 @@ namespace FlashGen
             
             // Pushes the frame number, then the argument count 1, then _root, the order a method
             // call expects on the stack.
-            fm.SCRIPT_Push(2); fm.SCRIPT_Push((int)1); fm.SCRIPT_GetVariable("_root");
+            fm.SCRIPT_Push(2); fm.SCRIPT_Push(1); fm.SCRIPT_GetVariable("_root");
             fm.SCRIPT_Push("gotoAndPlay");
             fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_CALLMETHOD);
             fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_POP);
@@ -225,15 +224,15 @@ namespace FlashGen
                 {
                     // Adds the file named after the first video name, the same name given to
                     // FlvGen as its combined output.
-                    vid = fm.AddVideoFromFileName(s + ".flv");
+                    vid = fm.AddVideoFromFileName(firstVideo + ".flv");
                     break;
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception("Could not read the video " + s + ".flv", ex);
+                    throw new Exception("Could not read the video " + firstVideo + ".flv", ex);
                 }
             }
-            _log.Log("SwfGen.Go() after AddVideoFromFileName" + s);
+            _log.Log("SwfGen.Go() after AddVideoFromFileName" + firstVideo);
           
 
             fm.FramesPerSecond = _framerate;
@@ -279,30 +278,30 @@ namespace FlashGen
                 int rrect_tostart = fm.AddShape();
                 fm.SHAPE_RoundRect(bu1_x1, bu_y1, bu1_x2, bu_y2, 5);
                 fm.SHAPE_SetImageFill(tostart_img, SWFFillImageMode.SWFFILL_STRETCHED_IMAGE); //rrect fill type
-                int a2 = fm.AddButton(false, true);
+                int toStartButton = fm.AddButton(false, true);
                 fm.BUTTON_AddShape(rrect_tostart, SWFButtonState.SWFBUTTON_HITTEST); //rrect button state
                 fm.BUTTON_AddShape(rrect_tostart, SWFButtonState.SWFBUTTON_UP);
                 fm.BUTTON_AddShape(rrect_tostart, SWFButtonState.SWFBUTTON_OVER);
                 fm.BUTTON_AddShape(rrect_tostart, SWFButtonState.SWFBUTTON_DOWN);
                 fm.PlaceShape(rrect_tostart, MaxDepth + 10);
-                int a3 = fm.AddScript();
+                int toStartScript = fm.AddScript();
                 // Back to start stops at frame 2, the first frame after the loader frame.
                 fm.SCRIPT_GotoAndStop2(2);
                 fm.SCRIPT_SetVar("playing", 0); //set playing false
-                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, a3);
-                fm.PlaceButton(a2, MaxDepth + 12);
+                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, toStartScript);
+                fm.PlaceButton(toStartButton, MaxDepth + 12);
 
 
                 int rrect_rw = fm.AddShape();
                 fm.SHAPE_RoundRect(bu2_x1, bu_y1, bu2_x2, bu_y2, 5);
                 fm.SHAPE_SetImageFill(rew_img, SWFFillImageMode.SWFFILL_STRETCHED_IMAGE); //rrect fill type
-                int b2 = fm.AddButton(false, true);
+                int rewindButton = fm.AddButton(false, true);
                 fm.BUTTON_AddShape(rrect_rw, SWFButtonState.SWFBUTTON_HITTEST);
                 fm.BUTTON_AddShape(rrect_rw, SWFButtonState.SWFBUTTON_UP);
                 fm.BUTTON_AddShape(rrect_rw, SWFButtonState.SWFBUTTON_OVER);
                 fm.BUTTON_AddShape(rrect_rw, SWFButtonState.SWFBUTTON_DOWN);
                 fm.PlaceShape(rrect_rw, MaxDepth + 14);
-                int b3 = fm.AddScript();
+                int rewindScript = fm.AddScript();
                 // Rewind: computes _currentframe minus skipframes and calls _root.gotoAndPlay with
                 // it. Nothing clamps the result, so near the start it can go below frame 1.
                 fm.SCRIPT_GetVariable("_root");
@@ -322,53 +321,53 @@ namespace FlashGen
 
                 fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_CALLMETHOD);
                 fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_POP);
-                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, b3);
-                fm.PlaceButton(b2, MaxDepth + 16);
+                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, rewindScript);
+                fm.PlaceButton(rewindButton, MaxDepth + 16);
 
 
-                int rrect_start = fm.AddShape();
+                int rrect_pause = fm.AddShape();
                 fm.SHAPE_RoundRect(bu3_x1, bu_y1, bu3_x2, bu_y2, 5);
                 fm.SHAPE_SetImageFill(pause_img, SWFFillImageMode.SWFFILL_STRETCHED_IMAGE); //rrect fill type
-                int c2 = fm.AddButton(false, true);
-                fm.BUTTON_AddShape(rrect_start, SWFButtonState.SWFBUTTON_HITTEST);
-                fm.BUTTON_AddShape(rrect_start, SWFButtonState.SWFBUTTON_UP);
-                fm.BUTTON_AddShape(rrect_start, SWFButtonState.SWFBUTTON_OVER);
-                fm.BUTTON_AddShape(rrect_start, SWFButtonState.SWFBUTTON_DOWN);
-                fm.PlaceShape(rrect_start, MaxDepth + 18);
-                int c3 = fm.AddScript();
+                int pauseButton = fm.AddButton(false, true);
+                fm.BUTTON_AddShape(rrect_pause, SWFButtonState.SWFBUTTON_HITTEST);
+                fm.BUTTON_AddShape(rrect_pause, SWFButtonState.SWFBUTTON_UP);
+                fm.BUTTON_AddShape(rrect_pause, SWFButtonState.SWFBUTTON_OVER);
+                fm.BUTTON_AddShape(rrect_pause, SWFButtonState.SWFBUTTON_DOWN);
+                fm.PlaceShape(rrect_pause, MaxDepth + 18);
+                int pauseScript = fm.AddScript();
                 
                 fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_STOP);
 
-                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, c3);
-                fm.PlaceButton(c2, MaxDepth + 20);
+                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, pauseScript);
+                fm.PlaceButton(pauseButton, MaxDepth + 20);
 
                 int rrect_play = fm.AddShape();
                 fm.SHAPE_RoundRect(bu4_x1, bu_y1, bu4_x2, bu_y2, 5);
                 fm.SHAPE_SetImageFill(play_img, SWFFillImageMode.SWFFILL_STRETCHED_IMAGE); //rrect fill type
-                int d2 = fm.AddButton(false, true);
+                int playButton = fm.AddButton(false, true);
                 fm.BUTTON_AddShape(rrect_play, SWFButtonState.SWFBUTTON_HITTEST);
                 fm.BUTTON_AddShape(rrect_play, SWFButtonState.SWFBUTTON_UP);
                 fm.BUTTON_AddShape(rrect_play, SWFButtonState.SWFBUTTON_OVER);
                 fm.BUTTON_AddShape(rrect_play, SWFButtonState.SWFBUTTON_DOWN);
                 fm.PlaceShape(rrect_play, MaxDepth + 22);
-                int d3 = fm.AddScript();
+                int playScript = fm.AddScript();
                 fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_PLAY);
 
                 // Play fires on mouse down, while the other buttons fire on mouse up.
-                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_DOWN, d3);
-                fm.PlaceButton(d2, MaxDepth + 24);
+                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_DOWN, playScript);
+                fm.PlaceButton(playButton, MaxDepth + 24);
 
                 int rrect_ff = fm.AddShape();
                 fm.SHAPE_RoundRect(bu5_x1, bu_y1, bu5_x2, bu_y2, 5);
                 fm.SHAPE_SetImageFill(ff_img, SWFFillImageMode.SWFFILL_STRETCHED_IMAGE); //rrect fill type
-                int e2 = fm.AddButton(false, true);
+                int fastForwardButton = fm.AddButton(false, true);
                 fm.BUTTON_AddShape(rrect_ff, SWFButtonState.SWFBUTTON_HITTEST);
                 fm.BUTTON_AddShape(rrect_ff, SWFButtonState.SWFBUTTON_UP);
                 fm.BUTTON_AddShape(rrect_ff, SWFButtonState.SWFBUTTON_OVER);
                 fm.BUTTON_AddShape(rrect_ff, SWFButtonState.SWFBUTTON_DOWN);
 
                 fm.PlaceShape(rrect_ff, MaxDepth + 26);
-                int e3 = fm.AddScript();
+                int fastForwardScript = fm.AddScript();
 
                 // Fast forward: same pattern as rewind with an addition; nothing clamps the result
                 // to the last frame.
@@ -388,8 +387,8 @@ namespace FlashGen
 
                 fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_CALLMETHOD);
                 fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_POP);
-                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, e3);
-                fm.PlaceButton(e2, MaxDepth + 28);
+                fm.BUTTON_SetScriptOnEvent(SWFButtonEvent.SWFBUTTONEVENT_MOUSE_UP, fastForwardScript);
+                fm.PlaceButton(fastForwardButton, MaxDepth + 28);
             }
 
 
@@ -420,18 +419,18 @@ namespace FlashGen
 
             //show images
             _log.Log("SwfGen.Go before loading of images.");
-            for (int i = 0; i < slidesno; ++i)
+            for (int i = 0; i < slidecount; ++i)
             {
 
 
                 // Each call creates a new GDI bitmap handle, released once the image is loaded.
-                IntPtr j = imagelist[i].GetHbitmap();
+                IntPtr hbitmap = imagelist[i].GetHbitmap();
                 int emptyimg = fm.AddEmptyImage();
 
-                fm.IMAGE_LoadFromHandle((uint)j);
-                DeleteObject(j);
+                fm.IMAGE_LoadFromHandle((uint)hbitmap);
+                DeleteObject(hbitmap);
 
-                _log.Log("loaded image from: " + ((uint)j).ToString());
+                _log.Log("loaded image from: " + ((uint)hbitmap).ToString());
 
                 int rrect_img = fm.AddShape();
                 fm.SHAPE_Rectangle(mx1, horizBorderW, mx1 + slideWidth, vertBorderW + slideHeight);
@@ -447,7 +446,7 @@ namespace FlashGen
                 remainframes -= frc;
 
                 //deplace object from previous frames
-                if( i < slidesno-1 )
+                if( i < slidecount-1 )
                     fm.RemoveObject(d);
             }
             _log.Log("SwfGen.Go end of loading images.");
@@ -459,7 +458,7 @@ namespace FlashGen
             iml.DisconnectFromSWFLibrary();
 
             //initial listener
-            int a_a_ = fm.AddScript();            
+            int listenerScript = fm.AddScript();            
 
 
             // Sets Stage.scaleMode to noScale so the player keeps pixel sizes when the window is
@@ -469,15 +468,15 @@ namespace FlashGen
             fm.SCRIPT_Push("noScale");
             fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_SETMEMBER);
 
-            fm.SetFrameActions(a_a_);
+            fm.SetFrameActions(listenerScript);
             fm.ShowFrame(1);
 
             //stop first slide                        
-            int a_s_ = fm.AddScript(); 
+            int stopScript = fm.AddScript(); 
             fm.SCRIPT_AddAction(SWFScout.SWFActionType.SWFACTION_STOP);
 
 
-            fm.SetFrameActions(a_s_);
+            fm.SetFrameActions(stopScript);
             fm.ShowFrame(1);
             
             //end movie
@@ -491,10 +490,8 @@ namespace FlashGen
             }
             _log.Log("Could not write swf", true);
             {
-                Exception tr = new Exception("Could not create swf file.\n" +
+                throw new Exception("Could not create swf file.\n" +
                     "Make sure you have read/write privileges in windows temp directory.");
-                throw tr;
-
             }
         }
 	}

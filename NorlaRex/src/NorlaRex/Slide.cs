@@ -53,7 +53,7 @@ namespace NorlaRex
             get { return _duration; }
         }
 
-        public int Bmap
+        public int ImageIndex
         {
             get { return _memindex; }
         }
