@@ -35,7 +35,7 @@ namespace NorlaRex.Tests
             {
                 h.Start(true);
                 string talk = SaveTalk(h);
-                string recorded = TimeSpan.FromSeconds(h.Get<TimingData>("timingData").FilmTajm).ToString();
+                string recorded = TimeSpan.FromSeconds(h.Get<TimingData>("timingData").MovieLength).ToString();
                 Assert.NotEqual((byte)'P', File.ReadAllBytes(talk)[0]);
 
                 h.Click("tsmiNew");

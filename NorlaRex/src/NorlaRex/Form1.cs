@@ -113,7 +113,8 @@ namespace NorlaRex
                 tsmiLanguage.DropDownItems.Add(thisLang);
             }
             changeMenuLang(_langFile.Labels());
-            // _labelText must be set before myNew, because mbu(1) reads a label word from it.
+            // _labelText must be set before myNew, because SetMenusAndButtons(1) reads a label word
+            // from it.
             _labelText = _langFile.Labels();
 
             if (_settings.Logging)
@@ -171,10 +172,7 @@ namespace NorlaRex
             }
             else
             {
-                MessageBoxButtons buttons2 = MessageBoxButtons.OK;
-                String title2 = _labelText.Word(22);
-                String message2 = _labelText.Word(23);
-                MessageBox.Show(this, message2, title2, buttons2, MessageBoxIcon.Stop);
+                MessageBox.Show(this, _labelText.Word(23), _labelText.Word(22), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 _logger.Log("NoCameraOrMicExit");
             }
 
@@ -204,7 +202,7 @@ namespace NorlaRex
             // Initialize Fullscreen mode
 
             _FullscreenForm = new FullScreen();
-            _FullscreenForm.FSKeyPressed += new FullScreen.FullScreenHandler(Fullscren_KeyPressed);
+            _FullscreenForm.FSKeyPressed += new FullScreen.FullScreenHandler(Fullscreen_KeyPressed);
 
             this.Focus();
 
@@ -271,7 +269,7 @@ namespace NorlaRex
         /// slides loaded, no take. 3: countdown or recording. 4: a take exists. 5: same as 4, plus
         /// the URL buttons. Any other value changes nothing.
         /// </summary>
-        public void mbu(int state)
+        public void SetMenusAndButtons(int state)
         {
             switch (state)
             {
@@ -747,7 +745,7 @@ namespace NorlaRex
         {
             _worksp.deleteVideo();
             timingData = new TimingData();
-            mbu(2);
+            SetMenusAndButtons(2);
             second = 0;
             timetext.Text = TimeSpan.FromSeconds(second).ToString();
         }
@@ -895,10 +893,7 @@ namespace NorlaRex
             }
             catch
             {
-                MessageBoxButtons buttons = MessageBoxButtons.OK;
-                String title3 = this._labelText.Word(47);
-                String message3 = this._labelText.Word(46);
-                MessageBox.Show(this, message3, title3, buttons, MessageBoxIcon.Stop);
+                MessageBox.Show(this, _labelText.Word(46), _labelText.Word(47), MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
         }
 
@@ -949,11 +944,11 @@ namespace NorlaRex
         private void ImpPpt_Click(object sender, EventArgs e)
         {
             // The button is disabled so a second import can't start while the worker is busy. It
-            // is turned on again on cancel, on a missing file or folder, or through mbu(2) when
-            // the import completes.
+            // is turned on again on cancel, on a missing file or folder, or through
+            // SetMenusAndButtons(2) when the import completes.
             _logger.Log("Clicked Import Powerpoint");
-            Button dummy = sender as Button;
-            dummy.Enabled = false;
+            Button button = sender as Button;
+            button.Enabled = false;
             OpenFileDialog opf = new OpenFileDialog();
             opf.Title = _labelText.Word(27);
 
@@ -974,12 +969,12 @@ namespace NorlaRex
                 }
                 else
                 {
-                    dummy.Enabled = true;
+                    button.Enabled = true;
                 }
             }
             else
             {
-                dummy.Enabled = true;
+                button.Enabled = true;
             }
         }
 
@@ -1002,7 +997,7 @@ namespace NorlaRex
             updateSlide();
             updateScroll();
             saved_presentation = false;
-            mbu(2);
+            SetMenusAndButtons(2);
 
         }
         /// <summary>
@@ -1187,7 +1182,7 @@ namespace NorlaRex
                 {
                     Hashtable meta = new Hashtable();
                     meta.Add("movie", _worksp.directory + presentationfile);
-                    meta.Add("movielength", timingData.FilmTajm);
+                    meta.Add("movielength", timingData.MovieLength);
                     meta.Add("_wsdir", _worksp.directory);
                     meta.Add("demo", DEMO);
                     Publish pb = new Publish(_settings, _labelText, meta, this, _logger, _worksp);
@@ -1260,7 +1255,7 @@ namespace NorlaRex
             {
                 Hashtable meta = new Hashtable();
                 meta.Add("movie", _worksp.directory + presentationfile);
-                meta.Add("movielength", timingData.FilmTajm);
+                meta.Add("movielength", timingData.MovieLength);
                 meta.Add("_wsdir", _worksp.directory);
                 meta.Add("demo", DEMO);
 
@@ -1296,7 +1291,7 @@ namespace NorlaRex
                 case (int)Keys.Right:
                 case (int)Keys.Down:
                     e.Handled = true;
-                    parse_key_klick(e.KeyValue);
+                    parse_key_click(e.KeyValue);
                     break;
                 case (int)Keys.Home:
                 case (int)Keys.End:
@@ -1305,7 +1300,7 @@ namespace NorlaRex
             }
         }
 
-        private void parse_key_klick(int KeyPressedVal)
+        private void parse_key_click(int KeyPressedVal)
         {
             switch (KeyPressedVal)
             {
@@ -1344,9 +1339,9 @@ namespace NorlaRex
         /// <summary>
         /// Keys pressed in the full-screen window go through the same mapping as keys on this form.
         /// </summary>
-        private void Fullscren_KeyPressed(object sender, FullScreenEventArgs e)
+        private void Fullscreen_KeyPressed(object sender, FullScreenEventArgs e)
         {
-            parse_key_klick(e.KeyPressedVal);
+            parse_key_click(e.KeyPressedVal);
         }
 #endregion
         /// <summary>
@@ -1395,7 +1390,7 @@ namespace NorlaRex
         private void start_recording()
         {
             buStart.Enabled = false;
-            mbu(3);
+            SetMenusAndButtons(3);
             // Each take gets its own file by putting the counter in front of the movie name. For
             // counter 0 the prefix is "000".
             capture.Filename = workpath + string.Format("{0:000}", namePrefixM) + wmvmovie;
@@ -1434,7 +1429,7 @@ namespace NorlaRex
             panel6.BackColor = Color.White;
             capture.Stop();
             timer1.Stop();
-            mbu(4);
+            SetMenusAndButtons(4);
             doSlideSave();
             timingData.Write(workpath + timingfile);
             // This must come after doSlideSave and Write, because both still need this take's
@@ -1550,7 +1545,7 @@ namespace NorlaRex
                 updateSlide();
                 updateScroll();
                 saved_presentation = true;
-                mbu(2); // menu;
+                SetMenusAndButtons(2); // menu;
                 timingData = new TimingData();
                 if (File.Exists(workpath + timingfile))
                 {
@@ -1558,11 +1553,11 @@ namespace NorlaRex
                     // The next take gets the number after the last take's "000" prefix.
                     if (timingData.Count > 0)
                         namePrefixM = int.Parse(Path.GetFileName(timingData.Select(timingData.Count - 1).MoviePath).Substring(0, 3)) + 1;
-                    int x = timingData.FilmTajm;
+                    int x = timingData.MovieLength;
                     if (x > 0)
                     {
                         timetext.Text = TimeSpan.FromSeconds(x).ToString();
-                        mbu(4); // menu;
+                        SetMenusAndButtons(4); // menu;
                         second = x;
                     }
                 }
@@ -1587,10 +1582,7 @@ namespace NorlaRex
             {
                 if (!saved_presentation)
                 {
-                    string message = _labelText.Word(24);
-                    string title = _labelText.Word(25);
-                    MessageBoxButtons buttons = MessageBoxButtons.YesNo;
-                    DialogResult result = MessageBox.Show(this, message, title, buttons, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+                    DialogResult result = MessageBox.Show(this, _labelText.Word(24), _labelText.Word(25), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
                     if (result == DialogResult.Yes)
                     {
                         saved_presentation = true;
@@ -1687,7 +1679,7 @@ namespace NorlaRex
             timingData = new TimingData();
             second = 0;
             timetext.Text = TimeSpan.FromSeconds(second).ToString();
-            mbu(1);
+            SetMenusAndButtons(1);
             this.Text = WindowDefaultText;
             _worksp.Reset(); // init new tmpdir
             pbSlide.Image = null;

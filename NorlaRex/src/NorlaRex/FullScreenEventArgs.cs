@@ -11,7 +11,7 @@ namespace NorlaRex
         int _key;
 
         /// <summary>
-        /// Construct Fulls creen event argument
+        /// Construct full screen event argument
         /// </summary>
         /// <param name="key">Key pressed</param>
         public FullScreenEventArgs(int key)

@@ -115,7 +115,7 @@ namespace NorlaRex
             _log.Log("Published " + name);
             MessageBox.Show(this, _lt.Word(82), _lt.Word(70));
             _main.URL = string.Format("http://{0}/{1}/{2}.swf", _settings.Server, _settings.WebUsername, name);
-            _main.mbu(5);
+            _main.SetMenusAndButtons(5);
             Close();
         }
 

@@ -6,7 +6,7 @@ namespace NorlaRex
 {
     /// <summary>
     /// Ordered list of Slide entries. The list order is the playback order used by Write and
-    /// FilmTajm.
+    /// MovieLength.
     /// </summary>
     internal class TimingData
     {
@@ -48,7 +48,7 @@ namespace NorlaRex
         /// Sum of all slide durations, truncated only after summing. For example, 1.6 + 2.7 = 4.3
         /// gives 4.
         /// </summary>
-        public int FilmTajm
+        public int MovieLength
         {
             get
             {
