@@ -274,8 +274,7 @@ namespace NorlaRex
 
         private Bitmap Original(int i)
         {
-            Bitmap b = new Bitmap(_fileList[i].FullName);
-            return b;
+            return new Bitmap(_fileList[i].FullName);
         }
 
         /// <summary>

@@ -87,39 +87,39 @@ namespace PPTDump
 				// 0.667, and the smaller value, 0.5, is used so the image fits in both.
 				double scale=Math.Min(scale1 , scale2);
 			
-				double width11 = presentation.SlideShowWindow.Width;
-				double height11 = presentation.SlideShowWindow.Height;
+				double showWidth = presentation.SlideShowWindow.Width;
+				double showHeight = presentation.SlideShowWindow.Height;
 
-				double width22 = presentation.SlideShowWindow.Width*scale;
-				double height22 = presentation.SlideShowWindow.Height*scale;
+				double scaledWidth = presentation.SlideShowWindow.Width*scale;
+				double scaledHeight = presentation.SlideShowWindow.Height*scale;
 			
 				// Slide aspect ratio. For example, 720 by 540 gives 1.333.
-				double s = (double)(presentation.PageSetup.SlideWidth / presentation.PageSetup.SlideHeight);
+				double s = presentation.PageSetup.SlideWidth / presentation.PageSetup.SlideHeight;
 			
 				// Shrinks one side so the window matches the slide ratio. For example, a 1600x900
 				// window with s 1.333 gives 900*1.333=1200, which is less than 1600, so the width
 				// becomes 1200.
-				if ((height11 * s) > width11) {
-					height11 = width11 / s;
+				if ((showHeight * s) > showWidth) {
+					showHeight = showWidth / s;
 				}
-				else if ((height11 * s) < width11) {
-					width11 = height11 * s;
+				else if ((showHeight * s) < showWidth) {
+					showWidth = showHeight * s;
 				}
 			
-				if ((height22 * s) > width22) {
-					height22 = width22 / s;
+				if ((scaledHeight * s) > scaledWidth) {
+					scaledHeight = scaledWidth / s;
 				}
-				else if ((height22 * s) < width22) {
-					width22 = height22 * s;
+				else if ((scaledHeight * s) < scaledWidth) {
+					scaledWidth = scaledHeight * s;
 				}
 				// The handle is read once and reused for every capture, even though the window is
 				// resized between captures.
 				int hwnd = presentation.SlideShowWindow.HWND;
-				NorlaRex.Watermark.WaterMarkProperties wmprop =  new NorlaRex.Watermark.WaterMarkProperties("DEMO \"Tordafen Webpresenter®\" DEMO");
-				NorlaRex.Watermark.WaterMark   wm = new NorlaRex.Watermark.WaterMark(wmprop.Text, wmprop.Font.Name, (int)wmprop.Font.Size, wmprop.Font.Style, wmprop.Color, wmprop.Alpha);
+				NorlaRex.Watermark.WaterMarkProperties demoMarkProperties =  new NorlaRex.Watermark.WaterMarkProperties("DEMO \"Tordafen Webpresenter®\" DEMO");
+				NorlaRex.Watermark.WaterMark   demoMark = new NorlaRex.Watermark.WaterMark(demoMarkProperties.Text, demoMarkProperties.Font.Name, (int)demoMarkProperties.Font.Size, demoMarkProperties.Font.Style, demoMarkProperties.Color, demoMarkProperties.Alpha);
 
-				NorlaRex.Watermark.WaterMarkProperties wmprop2 =  new NorlaRex.Watermark.WaterMarkProperties("Preview \"Tordafen Webpresenter®\" Preview");
-				NorlaRex.Watermark.WaterMark   wm2 = new NorlaRex.Watermark.WaterMark(wmprop2.Text, wmprop2.Font.Name, (int)wmprop2.Font.Size, wmprop2.Font.Style, wmprop2.Color, wmprop2.Alpha);
+				NorlaRex.Watermark.WaterMarkProperties previewMarkProperties =  new NorlaRex.Watermark.WaterMarkProperties("Preview \"Tordafen Webpresenter®\" Preview");
+				NorlaRex.Watermark.WaterMark   previewMark = new NorlaRex.Watermark.WaterMark(previewMarkProperties.Text, previewMarkProperties.Font.Name, (int)previewMarkProperties.Font.Size, previewMarkProperties.Font.Style, previewMarkProperties.Color, previewMarkProperties.Alpha);
 
 				// Start at the first slide so that x matches the slide on screen.
 				presentation.SlideShowWindow.View.First();
@@ -127,44 +127,44 @@ namespace PPTDump
 				int slideCount = presentation.Slides.Count;				
 				for (int x = 1; x <= slideCount; x++) 
 				{
-					presentation.SlideShowWindow.Width = Convert.ToSingle(width11);
-					presentation.SlideShowWindow.Height = Convert.ToSingle(height11);
+					presentation.SlideShowWindow.Width = Convert.ToSingle(showWidth);
+					presentation.SlideShowWindow.Height = Convert.ToSingle(showHeight);
 					// Pause after each resize so the window repaints at its new size before it is
 					// captured.
 					System.Threading.Thread.Sleep(50);
-					Bitmap bmImage2 = ScreenCapturing.GetWindowCaptureAsBitmap(hwnd);
+					Bitmap largeImage = ScreenCapturing.GetWindowCaptureAsBitmap(hwnd);
 
-					presentation.SlideShowWindow.Width = Convert.ToSingle(width22);
-					presentation.SlideShowWindow.Height = Convert.ToSingle(height22);
+					presentation.SlideShowWindow.Width = Convert.ToSingle(scaledWidth);
+					presentation.SlideShowWindow.Height = Convert.ToSingle(scaledHeight);
 					System.Threading.Thread.Sleep(50);
-					Bitmap bmImage = ScreenCapturing.GetWindowCaptureAsBitmap(hwnd);
-					Bitmap bmp = ScreenCapturing.GetWindowCaptureAsBitmap(hwnd);
+					Bitmap scaledImage = ScreenCapturing.GetWindowCaptureAsBitmap(hwnd);
+					Bitmap previewImage = ScreenCapturing.GetWindowCaptureAsBitmap(hwnd);
 	
 
 					if(DEMO){
-						bmImage = wm.Apply(bmImage);
-						bmImage2 = wm.Apply(bmImage2);
-						bmp = wm2.Apply(bmp);
+						scaledImage = demoMark.Apply(scaledImage);
+						largeImage = demoMark.Apply(largeImage);
+						previewImage = previewMark.Apply(previewImage);
 					}else{
-						bmp = wm2.Apply(bmp);
+						previewImage = previewMark.Apply(previewImage);
 					}
 
 					// Example: outpath "C:\out\", prefix 7 and x 3 give "C:\out\7Slide003.jpeg". The
 					// number is padded to three digits.
 					string filename = string.Format ("{0}{3}Slide{1:000}.{2}", outpath, x, ImageFormat.Jpeg.ToString().ToLower (),filenameprefix);
 					FileStream stream1 = new FileStream (filename, FileMode.Create);
-					bmImage.Save (stream1, ImageFormat.Jpeg);
+					scaledImage.Save (stream1, ImageFormat.Jpeg);
 					stream1.Close ();
 
-					bmImage.Dispose ();
-					bmp.Dispose ();
+					scaledImage.Dispose ();
+					previewImage.Dispose ();
 
 					filename = string.Format ("{0}{3}Slide{1:000}.{2}", outpath, x, ImageFormat.Png.ToString().ToLower (),filenameprefix);
 					FileStream stream = new FileStream (filename, FileMode.Create);
-					bmImage2.Save (stream, ImageFormat.Png);
+					largeImage.Save (stream, ImageFormat.Png);
 					stream.Close ();
 				
-					bmImage2.Dispose ();
+					largeImage.Dispose ();
 
 					// Advance only after both files are written. The loop runs Slides.Count times,
 					// whatever the show does.

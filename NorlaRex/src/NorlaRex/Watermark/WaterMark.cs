@@ -32,7 +32,7 @@ namespace NorlaRex.Watermark
             Bitmap _bitmap = new Bitmap(bitmap);
             Graphics _graphics = Graphics.FromImage(_bitmap);
 
-            double height_to_length_ratio = ((double)_bitmap.Height / (double)_bitmap.Width);
+            double height_to_length_ratio = (double)_bitmap.Height / _bitmap.Width;
             // Angle of the image diagonal in degrees, e.g. 300x400 gives atan(0.75), about 36.87.
             double angle = Math.Atan(height_to_length_ratio) * (180.0 / Math.PI);
             // Half the diagonal, e.g. 250 for 300x400; after rotation, x at this distance with y
