@@ -24,8 +24,8 @@ namespace NorlaRex
 
 			_memory			= Environment.WorkingSet.ToString();
 			_dotNetVersion	= Environment.Version.ToString();
-			_launchDir	    = Environment.CurrentDirectory.ToString();
-			_commandLine	= Environment.CommandLine.ToString();
+			_launchDir	    = Environment.CurrentDirectory;
+			_commandLine	= Environment.CommandLine;
 
 			_screenWidth	= Screen.PrimaryScreen.Bounds.Width.ToString();
 			_screenHeight	= Screen.PrimaryScreen.Bounds.Height.ToString();

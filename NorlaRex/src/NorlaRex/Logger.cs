@@ -56,8 +56,7 @@ namespace NorlaRex
             DateTime t = DateTime.Now;
             // The date uses the current culture's short format. Time fields are unpadded, e.g.
             // 9:5:3:7.
-            string tt = t.ToShortDateString() + string.Format( " {0}:{1}:{2}:{3} ", t.Hour, t.Minute, t.Second, t.Millisecond );
-            return tt;
+            return t.ToShortDateString() + string.Format( " {0}:{1}:{2}:{3} ", t.Hour, t.Minute, t.Second, t.Millisecond );
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace NorlaRex
             Application.SetCompatibleTextRenderingDefault(false);
             Assembly_info ainfo = new Assembly_info();
             
-            string userPersonalFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal).ToString();
+            string userPersonalFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             // The log lives in the user's Documents folder, so it does not depend on the shared
             // folder created below.
             FileInfo fileInfo = new FileInfo(Path.Combine(userPersonalFolder, LOGFILENAME));
@@ -91,14 +91,14 @@ namespace NorlaRex
             string openproj = "";
             // Only the first command-line argument is used, as the path of a project to open.
             if ( args.Length > 0)
-                openproj = Convert.ToString(args[0]);
+                openproj = args[0];
             //then load the project
             if (openproj != "")
                 form1.StartProject(openproj);
             //Enable removing the tmpdir when exiting
-            ApplicationEventHandlerClass EventHandler = new ApplicationEventHandlerClass(workSpace.directory, form1);
+            ApplicationEventHandlerClass exitHandler = new ApplicationEventHandlerClass(workSpace.directory, form1);
             // This is registered even when ContinueProgram is false.
-            Application.ApplicationExit += new EventHandler(EventHandler.OnApplicationExit);
+            Application.ApplicationExit += new EventHandler(exitHandler.OnApplicationExit);
 
             if(ContinueProgram)
                 Application.Run(form1);

@@ -114,8 +114,7 @@ namespace NorlaRex
 
                 string msg = "_worksp.Open could not find the file specified. Path=<" + path + ">";
                 _log.Log(msg, true);
-                Exception fnf = new FileNotFoundException(msg);
-                throw fnf;
+                throw new FileNotFoundException(msg);
             }
         }
 
@@ -162,8 +161,7 @@ namespace NorlaRex
             {
                 string msg = string.Format("WorkSpace.Save| {0}<{1}>",_err01,_sourcefile);
                 _log.Log(msg,true);
-                Exception we = new Exception(msg, e);
-                throw we;
+                throw new Exception(msg, e);
             }
             return _sourcefile;
         }
