@@ -52,26 +52,20 @@ namespace FlashGen
                     // Waits for ffmpeg to exit, so the .mpg is read only once it is complete.
                     p.WaitForExit();
                     p.Close();
-                    bool h = false;
                     // Opening throws when ffmpeg wrote no .mpg; the conversion then fails with
                     // that error.
-                    while(h == false)
+                    try
                     {
-                        try
-                        {
-                            fi = new FileInfo(destfile);
-                            fs = new FileStream(destfile, FileMode.Open);
-                            h = true;
-                            br = new BinaryReader(fs);
-                            byte[] tempa = br.ReadBytes((int)fi.Length);
-                            br.Close();
-                            bw.Write(tempa, a, tempa.Length);
-                        }
-                        catch (Exception ex)
-                        {
-                            throw new Exception("Could not convert " + sourcefile2 + " to MPEG.", ex);
-                        }
-                        
+                        fi = new FileInfo(destfile);
+                        fs = new FileStream(destfile, FileMode.Open);
+                        br = new BinaryReader(fs);
+                        byte[] tempa = br.ReadBytes((int)fi.Length);
+                        br.Close();
+                        bw.Write(tempa, a, tempa.Length);
+                    }
+                    catch (Exception ex)
+                    {
+                        throw new Exception("Could not convert " + sourcefile2 + " to MPEG.", ex);
                     }
 
                  }

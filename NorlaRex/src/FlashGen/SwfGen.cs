@@ -218,19 +218,15 @@ namespace FlashGen
             int vid = -1;
             // FlvGen has finished the file, so one that cannot be read ends the generation with
             // that error.
-            while (true)
+            try
             {
-                try
-                {
-                    // Adds the file named after the first video name, the same name given to
-                    // FlvGen as its combined output.
-                    vid = fm.AddVideoFromFileName(firstVideo + ".flv");
-                    break;
-                }
-                catch (Exception ex)
-                {
-                    throw new Exception("Could not read the video " + firstVideo + ".flv", ex);
-                }
+                // Adds the file named after the first video name, the same name given to
+                // FlvGen as its combined output.
+                vid = fm.AddVideoFromFileName(firstVideo + ".flv");
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Could not read the video " + firstVideo + ".flv", ex);
             }
             _log.Log("SwfGen.Go() after AddVideoFromFileName" + firstVideo);
           
